@@ -1,0 +1,9 @@
+namespace ReportSystemDomain
+{
+    /// <summary>
+    /// An empty class that holds no members.
+    /// </summary>
+    public class ReportSystemDomain
+    {
+    }
+}
