@@ -91,4 +91,16 @@ namespace CDAXmlImport {
 			Y = y;
 		}
 	};
+	/// <summary>
+	/// Window position for Get/SetWindowPlacement (user32), saved in the windowPlacement setting.
+	/// </summary>
+	[Serializable, System.Runtime.InteropServices.StructLayout(System.Runtime.InteropServices.LayoutKind.Sequential)]
+	public struct WINDOWPLACEMENT {
+		public int length;
+		public int flags;
+		public int showCmd;
+		public POINT minPosition;
+		public POINT maxPosition;
+		public RECT normalPosition;
+	};
 }

@@ -56,6 +56,12 @@ namespace ReportSystemAccessEF
             Close();
         }
 
+        //コネクション接続
+        public void Connect()
+        {
+            context = new ReportSystemEntities();
+        }
+
         //コネクションCLose
         public void Close()
         {
