@@ -205,7 +205,7 @@ namespace CDAXmlImport
             this.Name = "ProgressForm";
             this.Text = "進捗状況";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.FormCloseBtn_Click);
-            this.Load += new System.EventHandler(this.CloseBtn_Click);
+            this.Load += new System.EventHandler(this.ProgressForm_Load);
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
             this.MessagePanel.ResumeLayout(false);
