@@ -13,6 +13,7 @@ namespace CDAXmlCheckLib
         /// ノードの XPath を返す。既定名前空間の要素には既定のプレフィックスを付け、
         /// 要素は同名の兄弟の中の位置で、属性は @ で表すので、同じノードだけを選択し直せる。
         /// 例: /cda:ClinicalDocument[1]/cda:recordTarget[1]/@typeCode
+        /// スキーマ検証が渡すのは要素か属性である。
         /// </summary>
         public static string GetXPath(this XObject xObject)
         {
@@ -22,12 +23,7 @@ namespace CDAXmlCheckLib
                 return GetXPath(attribute.Parent) + "/@" + GetStep(attribute.Name);
             }
 
-            XElement element = xObject as XElement;
-            if (element == null)
-            {
-                return xObject.Parent == null ? "" : GetXPath(xObject.Parent);
-            }
-
+            XElement element = (XElement)xObject;
             string parentPath = element.Parent == null ? "" : GetXPath(element.Parent);
             int position = element.ElementsBeforeSelf(element.Name).Count() + 1;
             return parentPath + "/" + GetStep(element.Name) + "[" + position + "]";

@@ -9,15 +9,8 @@ using ReportSystemDomain;
 namespace CDAXmlImport.Tests
 {
     /// <summary>Report to CDA file (ConvertCDA) and back (ReadCDA + ImportCDA).</summary>
-    public class CDAMappingTests : IDisposable
+    public class CDAMappingTests : TempFolderTest
     {
-        private readonly string root = CdaFiles.NewFolder();
-
-        public void Dispose()
-        {
-            Directory.Delete(root, true);
-        }
-
         [Fact]
         public void ConvertCDA_WrittenFile_PassesTheProgramsSchemaCheck()
         {

@@ -7,6 +7,17 @@ using ReportSystemDomain;
 
 namespace CDAXmlImport.Tests
 {
+    /// <summary>A test class with its own temp folder, removed after each test.</summary>
+    public abstract class TempFolderTest : IDisposable
+    {
+        protected readonly string root = CdaFiles.NewFolder();
+
+        public void Dispose()
+        {
+            Directory.Delete(root, true);
+        }
+    }
+
     /// <summary>Writes CDA files under the program's naming rule and imports them as MainWindow does.</summary>
     internal static class CdaFiles
     {

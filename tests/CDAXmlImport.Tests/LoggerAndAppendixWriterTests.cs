@@ -9,15 +9,8 @@ using Xunit;
 
 namespace CDAXmlImport.Tests
 {
-    public class LoggerTests : IDisposable
+    public class LoggerTests : TempFolderTest
     {
-        private readonly string root = CdaFiles.NewFolder();
-
-        public void Dispose()
-        {
-            Directory.Delete(root, true);
-        }
-
         [Fact]
         public void NormalAndErrorLoggers_WriteIntoTheirSearchRoot_AndClose()
         {
@@ -58,15 +51,8 @@ namespace CDAXmlImport.Tests
         }
     }
 
-    public class FileReportAppendixWriterTests : IDisposable
+    public class FileReportAppendixWriterTests : TempFolderTest
     {
-        private readonly string root = CdaFiles.NewFolder();
-
-        public void Dispose()
-        {
-            Directory.Delete(root, true);
-        }
-
         private FileReportAppendixWriter Writer(string imageRootPath)
         {
             FileReportAppendixWriter writer = new FileReportAppendixWriter();

@@ -31,15 +31,8 @@ namespace CDAXmlImport.Tests
         }
     }
 
-    public class ReportDatabaseTests : IClassFixture<ReportDatabaseFixture>, IDisposable
+    public class ReportDatabaseTests : TempFolderTest, IClassFixture<ReportDatabaseFixture>
     {
-        private readonly string root = CdaFiles.NewFolder();
-
-        public void Dispose()
-        {
-            Directory.Delete(root, true);
-        }
-
         /// <summary>Stores a report the way CDA取込 does: CDA file, ReadCDA, ImportCDA, SetReport.</summary>
         private DomainReport StoreImported(string examId, string patientId, bool appendixBytes = false)
         {

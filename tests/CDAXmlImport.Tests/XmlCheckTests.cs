@@ -9,10 +9,9 @@ using Xunit;
 namespace CDAXmlImport.Tests
 {
     /// <summary>XmlCheck on CDA files, with the program's Schema folder copied to a temp folder.</summary>
-    public abstract class XmlCheckTestBase : IDisposable
+    public abstract class XmlCheckTestBase : TempFolderTest
     {
         internal static readonly XNamespace Hl7 = "urn:hl7-org:v3";
-        protected readonly string root = CdaFiles.NewFolder();
         protected readonly string schemaFolder;
 
         protected XmlCheckTestBase()
@@ -24,11 +23,6 @@ namespace CDAXmlImport.Tests
                 File.Copy(file, Path.Combine(schemaFolder, Path.GetFileName(file)));
             }
             XmlCheckInfo.SetSchemaFilePathWithoutSave(Path.Combine(schemaFolder, "CDA.xsd"));
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(root, true);
         }
 
         /// <summary>Writes a valid CDA file, lets edit change it, and checks it.</summary>

@@ -47,10 +47,5 @@ namespace ReportDatabaseStub
         {
             return sqlite.GetProviderManifest(manifestToken);
         }
-
-        protected override bool DbDatabaseExists(DbConnection connection, int? commandTimeout, StoreItemCollection storeItemCollection)
-        {
-            return sqlite.DatabaseExists(connection, commandTimeout, storeItemCollection);
-        }
     }
 }
