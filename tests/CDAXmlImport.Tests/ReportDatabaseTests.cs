@@ -82,7 +82,7 @@ namespace CDAXmlImport.Tests
         {
             DomainReport report = StoreImported("S2", "P-S2");
             report.Findings = "書き換え";
-            report.Authors.Add(report.Authors.First());
+            // A second author with the same key makes the insert fail after the old rows were deleted.
             report.Authors.Add(new ReportSystemDomain.Author { ExamID = "S2", Revision = 1, No = 1 });
 
             Assert.Throws<ReportSystemAccessException>(() => WithAccess(a => a.SetReport(report, root, false)));
