@@ -1675,8 +1675,8 @@ namespace CDAReportMapping
                 if (count < 1000)
                 {
                     // Optional, so an empty FileInfo writes no item. createReportAppendix looks up
-                    // 5001 + i, where i is the file's position in the sorted folder listing, so
-                    // file order must match export order.
+                    // 5001 + n, where n is the file's position among the kept files in the sorted
+                    // folder listing, so file order must match export order.
                     addComponent(components5, createItemComponent5((5000 + count).ToString(), "添付画像" + count + "の付属情報", item.FileInfo, false));
                 }
             }
@@ -2313,6 +2313,11 @@ namespace CDAReportMapping
             // 姓名
             for (int k0 = 0; k0 < pa.name.Count(); k0++)
             {
+                // A name without parts, such as <name use="SYL"/>, has no Items.
+                if (pa.name[k0].Items == null)
+                {
+                    continue;
+                }
                 for (int k = 0; k < pa.name[k0].Items.Count(); k++)
                 {
                     ENXP e = pa.name[k0].Items[k];
@@ -4227,7 +4232,7 @@ namespace CDAReportMapping
                 }
 
                 // 人
-                if (e.assignedPerson != null)
+                if ((e.assignedPerson != null) && (e.assignedPerson.name != null))
                 {
                     POCD_MT000040Person p = e.assignedPerson;
 
@@ -4575,7 +4580,8 @@ namespace CDAReportMapping
             List<ReportAppendix> items = new List<ReportAppendix>();
 
             ReportAppendix item = new ReportAppendix();
-            // File-info items were written as 5000 + position from 1, so index i maps to 5001 + i.
+            // File-info items were written as 5000 + position from 1, so the n-th kept file (from 0)
+            // maps to 5001 + n.
             Int32 comIndex = 5001;
             // Only names like prefix_XXX.jpg or prefix_XXX.jpeg are collected, where each ? stands
             // for one character.
@@ -4620,9 +4626,8 @@ namespace CDAReportMapping
                                 item.No = int.Parse(fs[6]);
 
                                 POCD_MT000040Component5 com5 = null;
-                                // Uses the position in the sorted list, skipped files included, so
-                                // a skipped file shifts the info lookup for later files.
-                                com5 = getTargetComponent(document, (comIndex + i).ToString());
+                                // Uses the position among the kept files; skipped files do not count.
+                                com5 = getTargetComponent(document, (comIndex + items.Count).ToString());
                                 if (com5 != null)
                                 {
                                     if ((com5.section.text != null) && (com5.section.text.Text != null))

@@ -34,6 +34,8 @@ namespace CDAXmlImport.Tests
             File.WriteAllBytes(prefix + "_001.jpg", new byte[] { 1 });
             File.WriteAllBytes(prefix + "_002.jpeg", new byte[] { 2 });
             File.WriteAllBytes(prefix + "_x_003.jpg", new byte[] { 3 });
+            // Matches prefix_???.jpg and sorts first, but is skipped by the naming rule: it must not shift the info texts.
+            File.WriteAllBytes(prefix + "_0_1.jpg", new byte[] { 4 });
 
             Report report = CdaFiles.Import(path);
 
@@ -103,15 +105,22 @@ namespace CDAXmlImport.Tests
         }
 
         [Fact]
-        public void ConvertCDA_WithoutApprovalDate_WritesTheDrawDateAndImportTakesItBack()
+        public void ConvertCDA_WithoutApprovalDateSYLNameOrTranscriber_ImportTakesItBackAndConvertsAgain()
         {
             Report source = TestReports.Create("M4", "P-M4", 1);
             source.AppDate = null;
+            source.ExamResult.Order.Patient.LName_P = null;
+            source.ExamResult.Order.Patient.FName_P = null;
+            source.Transcribers.Clear();
 
             Report report = CdaFiles.Import(CdaFiles.Write(root, source));
 
             Assert.Equal(new DateTime(2024, 1, 16), report.AppDate);
             Assert.Equal(source.DrawDate, report.DrawDate);
+            Assert.Equal("山田|", report.ExamResult.Order.Patient.LName_S + "|" + report.ExamResult.Order.Patient.LName_P);
+            // No data enterer gives an empty transcriber, which is written as a nameless assignedPerson.
+            Report again = CdaFiles.Import(CdaFiles.Write(root, report));
+            Assert.Null(again.Transcribers.Single().LName_S);
         }
     }
 }
