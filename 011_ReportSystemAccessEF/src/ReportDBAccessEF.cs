@@ -326,7 +326,7 @@ namespace ReportSystemAccessEF
                 .Where(r => r.ExamID == reportID && r.Revision == revision);
 
             //ドメイン層に変換して返す
-            return ReportDelegate.Instance(query.First());
+            return ReportDelegate.Instance(query.FirstOrDefault());
         }
 
 

@@ -999,6 +999,16 @@ namespace ReportSystemAccessEF
             procedures = new HashSet<ReportSystemDomain.Procedure>();
         }
 
+        public override string ExamID
+        {
+            get { return locus.ExamID; }
+            set { locus.ExamID = value; }
+        }
+        public override int No
+        {
+            get { return locus.No; }
+            set { locus.No = value; }
+        }
         public override string LocusCode
         {
             get { return locus.LocusCode; }

@@ -125,7 +125,7 @@ namespace CDAXmlImport.Tests
         }
 
         [Fact]
-        public void GetReport_ReturnsExamOrderPatientAndChildCollections()
+        public void GetReport_ReturnsExamOrderPatientAndChildCollections_AndNullWhenNotStored()
         {
             StoreImported("G1", "P-G1");
             using (ReportDBAccessEF access = new ReportDBAccessEF())
@@ -144,6 +144,9 @@ namespace CDAXmlImport.Tests
                 Assert.Equal(new[] { "V001", "V002" }, report.Authenticators.Select(x => x.ID).OrderBy(x => x).ToArray());
                 Assert.Equal("山本", report.Transcribers.Single().LName_S);
                 Assert.Equal(1, report.ReportAppendixes.Single().No);
+                ReportSystemDomain.Locus locus = report.ExamResult.Loci.Single();
+                Assert.Equal("G1#1", locus.ExamID + "#" + locus.No);
+                Assert.Null(access.GetReport("G1", 2));
             }
         }
 
