@@ -40,11 +40,11 @@ namespace CDAXmlImport
             // CDA.xslの確認
             string SchemaFilePath = getSchemaFilePath();
             string SchemaFilePathFull = getSchemaFilePathFull();
-            string xslDir = Path.GetDirectoryName(SchemaFilePath);
+            string xslDir = Path.GetDirectoryName(SchemaFilePathFull);
             string SchemaFilePathFileName = Path.GetFileNameWithoutExtension(SchemaFilePathFull);
-            // The stylesheet shares the schema's base name. For example, a setting of
-            // "Schema\CDA.xsd" gives "Schema\CDA.xsl". The directory comes from the setting as
-            // written, so a relative value resolves against the current directory.
+            // The stylesheet shares the schema's base name and sits beside it. For example, a
+            // setting of "Schema\CDA.xsd" gives "<exe folder>\Schema\CDA.xsl", whatever the
+            // current directory is.
             string xslFilepath = xslDir + @"\" + SchemaFilePathFileName + ".xsl";
             if (File.Exists(xslFilepath))
             {
