@@ -1038,7 +1038,7 @@ namespace CDAReportMapping
             else
             {
                 // With no request date, the required item is still written with empty text. The
-                // importer only parses it when Text is non-null.
+                // importer only parses it when the text is non-empty.
                 addComponent(components5, createItemComponent5("0107", "依頼日時", "", true));
             }
             //0108 依頼科コード
@@ -1127,17 +1127,18 @@ namespace CDAReportMapping
                 foreach (var procedure in report.ExamResult.Procedures)
                 {
                     // Only the name is written. On import a value containing "^" is split into
-                    // code and name, and one without "^" is taken whole as the name.
+                    // code and name, and one without "^" is taken whole as the name. 0206 is
+                    // written even when empty, so the importer pairs it with its own 0205.
                     addComponent(components5, createItemComponent5("0205", "手技（大分類）", procedure.ProcedureName, true));
                     //0206 手技（小分類）
-                    addComponent(components5, createItemComponent5("0206", "手技（小分類）", procedure.DetailProcedureName, false));
+                    addComponent(components5, createItemComponent5("0206", "手技（小分類）", procedure.DetailProcedureName ?? "", true));
                 }
             }
             else
                 addComponent(components5, createItemComponent5("0205", "手技（大分類）", "", true));
 
-            // Each locus writes 0207 to 0210. Only 0207 is required, so the optional ones are
-            // absent when empty. createLocus aligns the four lists by index.
+            // Each locus writes 0207 to 0210, the optional ones with empty text when they have no
+            // value, because createLocus aligns the four lists by index.
             if (report.ExamResult.Loci.Count() > 0)
             {
                 foreach (var locus in report.ExamResult.Loci)
@@ -1145,11 +1146,11 @@ namespace CDAReportMapping
                     //0207 検査部位 (必須項目)
                     addComponent(components5, createItemComponent5("0207", "検査部位", locus.LocusName, true));
                     //0208 検査詳細部位
-                    addComponent(components5, createItemComponent5("0208", "検査詳細部位", locus.DetailLocus, false));
+                    addComponent(components5, createItemComponent5("0208", "検査詳細部位", locus.DetailLocus, true));
                     //0209 検査方向
-                    addComponent(components5, createItemComponent5("0209", "検査方向", locus.ExamDirection, false));
+                    addComponent(components5, createItemComponent5("0209", "検査方向", locus.ExamDirection, true));
                     //0210 体位
-                    addComponent(components5, createItemComponent5("0210", "体位", locus.Artitude, false));
+                    addComponent(components5, createItemComponent5("0210", "体位", locus.Artitude, true));
                 }
             }
             else
@@ -2740,10 +2741,10 @@ namespace CDAReportMapping
                 {
                     if (com5.section.text != null)
                     {
-                        if (com5.section.text.Text != null)
+                        if (com5.section.text.Text != null && !string.IsNullOrEmpty(com5.section.text.Text[0]))
                         {
-                            // Exact yyyyMMddHHmmss parse. An empty required placeholder ("") makes
-                            // ParseExact throw FormatException.
+                            // Exact yyyyMMddHHmmss parse. The empty required placeholder leaves
+                            // the date unset.
                             o.RequestIssueDateTime = DateTime.ParseExact(com5.section.text.Text[0], "yyyyMMddHHmmss", null);
                         }
                     }
@@ -3085,10 +3086,10 @@ namespace CDAReportMapping
                 {
                     if (com5.section.text != null)
                     {
-                        if (com5.section.text.Text != null)
+                        if (com5.section.text.Text != null && !string.IsNullOrEmpty(com5.section.text.Text[0]))
                         {
-                            // 0118 is written with empty text when the exam has not ended, and
-                            // parsing that text throws here.
+                            // 0118 is written with empty text when the exam has not ended, which
+                            // leaves the date unset.
                             er.ExamedDateTime = DateTime.ParseExact(com5.section.text.Text[0], "yyyyMMddHHmmss", null);
                         }
                     }
@@ -3517,8 +3518,8 @@ namespace CDAReportMapping
                     {
                         if (item.section.text.Text != null)
                         {
-                            // The i-th item of each code goes to the i-th locus, so a dropped
-                            // optional item shifts later values one locus up.
+                            // The i-th item of each code goes to the i-th locus, so a document
+                            // must write empty optional items rather than drop them.
                             Locus l = loci[i];
                             l.LocusName = item.section.text.Text[0];
                         }

@@ -122,5 +122,31 @@ namespace CDAXmlImport.Tests
             Report again = CdaFiles.Import(CdaFiles.Write(root, report));
             Assert.Null(again.Transcribers.Single().LName_S);
         }
+
+        [Fact]
+        public void ImportCDA_WithoutRequestOrEndDate_KeepsLociAndProceduresApartWhereOptionalItemsAreEmpty()
+        {
+            Report source = TestReports.Create("M5", "P-M5", 1);
+            source.ExamResult.Order.RequestIssueDateTime = null;
+            source.ExamResult.ExamedDateTime = null;
+            ExamResult exam = source.ExamResult;
+            exam.Loci.Clear();
+            exam.Loci.Add(new Locus { ExamID = "M5", No = 1, LocusName = "頭部" });
+            exam.Loci.Add(new Locus { ExamID = "M5", No = 2, LocusName = "胸部", DetailLocus = "右肺", ExamDirection = "AP", Artitude = "仰臥位" });
+            exam.Procedures.Clear();
+            exam.Procedures.Add(new Procedure { ExamID = "M5", No = 1, ProcedureName = "単純" });
+            exam.Procedures.Add(new Procedure { ExamID = "M5", No = 2, ProcedureName = "造影", DetailProcedureName = "動脈相" });
+
+            Report report = CdaFiles.Import(CdaFiles.Write(root, source));
+            // The exporter's document as it is, whose empty date placeholders hold "".
+            CDAReportMapping.CDAReportMapperImpl mapper = new CDAReportMapping.CDAReportMapperImpl { OID = "1.2.392.100", HospitalCode = "H1" };
+            Report direct = mapper.ImportCDA(mapper.ConvertCDA(source), root, "none", "M5", 1);
+
+            Assert.Null(direct.ExamResult.Order.RequestIssueDateTime);
+            Assert.Null(direct.ExamResult.ExamedDateTime);
+            Assert.Equal(new[] { "頭部|||", "胸部|右肺|AP|仰臥位" },
+                report.ExamResult.Loci.Select(l => string.Join("|", l.LocusName, l.DetailLocus, l.ExamDirection, l.Artitude)).ToArray());
+            Assert.Equal(new[] { "単純|", "造影|動脈相" }, report.ExamResult.Procedures.Select(p => p.ProcedureName + "|" + p.DetailProcedureName).ToArray());
+        }
     }
 }

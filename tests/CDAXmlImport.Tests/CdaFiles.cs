@@ -31,7 +31,7 @@ namespace CDAXmlImport.Tests
         /// <summary>root\yyyyMMdd\reportID\hosp_patient_yyyyMMdd_accession_reportID_rev.xml</summary>
         public static string Write(string root, Report report)
         {
-            string date = report.ExamResult.ExamedDateTime.Value.ToString("yyyyMMdd");
+            string date = (report.ExamResult.ExamedDateTime ?? report.ExamResult.ExamStartDateTime).Value.ToString("yyyyMMdd");
             string folder = Path.Combine(root, date, report.ExamID);
             Directory.CreateDirectory(folder);
             string path = Path.Combine(folder, string.Format("H1_{0}_{1}_{2}_{3}_{4}.xml",
