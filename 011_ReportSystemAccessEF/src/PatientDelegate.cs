@@ -220,10 +220,11 @@ namespace ReportSystemAccessEF
             {
                 if (_orders.Count() != _patient.Orders.Count())
                 {
-                    // Every order is re-added in ExamID order. Instance returns the cached
-                    // wrapper, so an order already in the set is handed over as the same object
-                    // again. For example, with 3 wrappers held and 4 entity orders, all 4 are
-                    // enumerated and the set ends with 4.
+                    _orders.Clear();
+                    // The set is emptied and every order is added again in ExamID order. Instance
+                    // returns the cached wrapper, so an order already seen comes back as the same
+                    // object. For example, with 3 wrappers held and 2 entity orders, the set ends
+                    // with those 2.
                     foreach (ReportSystemAccessEF.Order order in _patient.Orders.OrderBy(o => o.ExamID))
                     {
                         _orders.Add(OrderDelegate.Instance(order));

@@ -773,10 +773,12 @@ namespace ReportSystemAccessEF
 
 
             //パラメータのIDと一致する患者情報を削除
+            // templeteの場合はnull
+            string patientID = report.ExamResult?.Order?.Patient?.ID;
+            // A patient that other orders still use is kept; ConvertEF updates it in place.
             var patients = context.Patients
 
-                // templeteの場合はnull
-                .Where(d => d.ID == report.ExamResult.Order.Patient.ID);
+                .Where(d => d.ID == patientID && d.Orders.All(o => o.ExamID == report.ExamID));
 
             // RemoveRange runs the query and marks the found rows deleted. No row is removed until
             // SaveChanges below.
@@ -908,6 +910,14 @@ namespace ReportSystemAccessEF
                     {
                         // Patientが存在する場合のみ作成
                         patient = ConvertPatient(report.ExamResult.Order.Patient);
+                        // A stored patient, kept by ClearReport for its other orders, takes the new
+                        // values instead of being inserted a second time.
+                        Patient stored = context.Patients.Find(patient.ID);
+                        if (stored != null)
+                        {
+                            context.Entry(stored).CurrentValues.SetValues(patient);
+                            patient = stored;
+                        }
                     }
                     // ExamResultからみたら親であるOrderを作成
                     order = ConvertOrder(report.ExamResult.Order);
@@ -1083,8 +1093,8 @@ namespace ReportSystemAccessEF
                 // like ..\x.pdf resolves outside the base folder and is rejected here.
                 if (!targetFullPath.StartsWith(baseFullPath, StringComparison.OrdinalIgnoreCase))
                 {
-                    // This exception is raised inside the try block below, so the catch block also
-                    // receives it. The data row is then added with no FileData.
+                    // This exception is raised inside the try block, so the catch block also
+                    // receives it and passes it on.
                     throw new IOException("添付ファイルのパスが基準フォルダの外を指しています: " + reportAppendix.FileName);
                 }
 
@@ -1101,10 +1111,9 @@ namespace ReportSystemAccessEF
             {
                 Console.WriteLine("画像読み込みに失敗？");
                 Console.WriteLine(e.StackTrace);
-
+                // SetReport rolls the report back rather than store it without the image.
+                throw;
             }
-            // The row is added even when reading the file failed. In that case FileData stays null
-            // and the method still returns true.
             context.ReportAppendixDatas.Add(reportAppendixData);
             context.SaveChanges();
             return true;

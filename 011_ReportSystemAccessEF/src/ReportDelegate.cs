@@ -216,9 +216,10 @@ namespace ReportSystemAccessEF
             {
                 if (_reportAppendixes.Count() != _report.ReportAppendixes.Count())
                 {
-                    // Items are added in No order, and each comes from its own cache. Re-adding an
-                    // appendix already present passes the same wrapper object. For example, with 2
-                    // held and 3 on the entity, all 3 are enumerated and the set ends with 3.
+                    _reportAppendixes.Clear();
+                    // The set is emptied, then items are added in No order, each from its own cache,
+                    // so an appendix already seen comes back as the same wrapper object. For example,
+                    // with 3 held and 2 on the entity, the set ends with those 2.
                     foreach (ReportSystemAccessEF.ReportAppendix appendix in _report.ReportAppendixes.OrderBy(a => a.No))
                     {
                         _reportAppendixes.Add(ReportAppendixDelegate.Instance(appendix));
@@ -238,6 +239,7 @@ namespace ReportSystemAccessEF
                 // ordered by No.
                 if (_authors.Count() != _report.Authors.Count())
                 {
+                    _authors.Clear();
                     foreach (ReportSystemAccessEF.Author author in _report.Authors.OrderBy(a => a.No))
                     {
                         _authors.Add(AuthorDelegate.Instance(author));
@@ -256,6 +258,7 @@ namespace ReportSystemAccessEF
                 // Same count check. Wrappers come from the authenticator cache, ordered by No.
                 if (_authenticators.Count() != _report.Authenticators.Count())
                 {
+                    _authenticators.Clear();
                     foreach (ReportSystemAccessEF.Authenticator authenticator in _report.Authenticators.OrderBy(a => a.No))
                     {
                         _authenticators.Add(AuthenticatorDelegate.Instance(authenticator));
@@ -273,6 +276,7 @@ namespace ReportSystemAccessEF
                 // Same count check. Wrappers come from the transcriber cache, ordered by No.
                 if (_transcribers.Count() != _report.Transcribers.Count())
                 {
+                    _transcribers.Clear();
                     foreach (ReportSystemAccessEF.Transcriber transcriber in _report.Transcribers.OrderBy(t => t.No))
                     {
                         _transcribers.Add(TranscriberDelegate.Instance(transcriber));

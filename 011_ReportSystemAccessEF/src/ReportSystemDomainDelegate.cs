@@ -827,9 +827,10 @@ namespace ReportSystemAccessEF
                 // 3 gives none.
                 if ((loci.Count() != examResult.Loci.Count()))
                 {
-                    // Items are added in ascending No order. Existing wrappers are not removed
-                    // first, and Instance returns the same cached wrapper for a record already
-                    // seen, so a refill adds those same objects again.
+                    loci.Clear();
+                    // The set is emptied, then items are added in ascending No order. Instance
+                    // returns the same cached wrapper for a record already seen, so a refill hands
+                    // back those same objects and drops the removed ones.
                     foreach (Locus l in examResult.Loci.OrderBy(l => l.No))
                     {
                         loci.Add(LocusDelegate.Instance(l));
@@ -847,6 +848,7 @@ namespace ReportSystemAccessEF
                 // Same count-based refill as Loci, ordered by No.
                 if ((chemicals.Count() != examResult.Chemicals.Count()))
                 {
+                    chemicals.Clear();
                     foreach (Chemical c in examResult.Chemicals.OrderBy(c => c.No))
                     {
                         chemicals.Add(ChemicalDelegate.Instance(c));
@@ -863,6 +865,7 @@ namespace ReportSystemAccessEF
                 // Same count-based refill as Loci, ordered by No.
                 if ((equipments.Count() != examResult.Equipments.Count()))
                 {
+                    equipments.Clear();
                     foreach (Equipment e in examResult.Equipments.OrderBy(e => e.No))
                     {
                         equipments.Add(EquipmentDelegate.Instance(e));
@@ -879,6 +882,7 @@ namespace ReportSystemAccessEF
                 // Same count-based refill as Loci, ordered by No.
                 if ((procedures.Count() != examResult.Procedures.Count()))
                 {
+                    procedures.Clear();
                     foreach (Procedure p in examResult.Procedures.OrderBy(p => p.No))
                     {
                         procedures.Add(ProcedureDelegate.Instance(p));
@@ -895,6 +899,7 @@ namespace ReportSystemAccessEF
                 // Same count-based refill as Loci, ordered by No.
                 if ((enforceDoctors.Count() != examResult.EnforceDoctors.Count()))
                 {
+                    enforceDoctors.Clear();
                     foreach (EnforceDoctor d in examResult.EnforceDoctors.OrderBy(d => d.No))
                     {
                         enforceDoctors.Add(EnforceDoctorDelegate.Instance(d));
@@ -911,6 +916,7 @@ namespace ReportSystemAccessEF
                 // Same count-based refill as Loci, ordered by No.
                 if ((enforceNurses.Count() != examResult.EnforceNurses.Count()))
                 {
+                    enforceNurses.Clear();
                     foreach (EnforceNurse n in examResult.EnforceNurses.OrderBy(n => n.No))
                     {
                         enforceNurses.Add(EnforceNurseDelegate.Instance(n));
@@ -927,6 +933,7 @@ namespace ReportSystemAccessEF
                 // Same count-based refill as Loci, ordered by No.
                 if ((thechnologists.Count() != examResult.Technologists.Count()))
                 {
+                    thechnologists.Clear();
                     foreach (Technologist t in examResult.Technologists.OrderBy(t => t.No))
                     {
                         thechnologists.Add(TechnologistDelegate.Instance(t));
@@ -944,6 +951,7 @@ namespace ReportSystemAccessEF
                 // older revisions are added before newer ones.
                 if ((reports.Count() != examResult.Reports.Count()))
                 {
+                    reports.Clear();
                     foreach (Report r in examResult.Reports.OrderBy(r => r.Revision))
                     {
                         reports.Add(ReportDelegate.Instance(r));

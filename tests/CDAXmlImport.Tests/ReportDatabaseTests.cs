@@ -87,6 +87,35 @@ namespace CDAXmlImport.Tests
 
             Assert.Throws<ReportSystemAccessException>(() => WithAccess(a => a.SetReport(report, root, false)));
             Assert.Equal("右肺に陰影", WithAccess(a => a.GetReport("S2", 1).Findings));
+
+            // An appendix image that can't be read into the database fails the store as well.
+            report.Authors.Remove(report.Authors.Last());
+            Assert.Throws<ReportSystemAccessException>(() => WithAccess(a => a.SetReport(report, root, true)));
+            Assert.Equal("右肺に陰影", WithAccess(a => a.GetReport("S2", 1).Findings));
+        }
+
+        [Fact]
+        public void SetReport_KeepsAPatientsOtherExams_AndStoresAReportWithoutPatient()
+        {
+            DomainReport first = CdaFiles.Import(CdaFiles.Write(root, TestReports.Create("S3", "P-S3", 1)));
+            DomainReport second = CdaFiles.Import(CdaFiles.Write(root, TestReports.Create("S4", "P-S3", 1)));
+            second.ExamResult.Order.Patient.Tel = "0300000000";
+            DomainReport noPatient = TestReports.Create("S5", "P-S5", 1);
+            noPatient.ExamResult.Order.Patient = null;
+            using (ReportDBAccessEF access = new ReportDBAccessEF())
+            {
+                access.SetReport(first, root, false);
+                access.SetReport(second, root, false);
+                access.SetReport(noPatient, root, false);
+            }
+
+            using (ReportDBAccessEF access = new ReportDBAccessEF())
+            {
+                ReportSystemDomain.Patient patient = access.GetReport("S3", 1).ExamResult.Order.Patient;
+                Assert.Equal("P-S3|0300000000", patient.ID + "|" + patient.Tel);
+                Assert.Equal(new[] { "S3", "S4" }, patient.Orders.Select(o => o.ExamID).ToArray());
+                Assert.Null(access.GetReport("S5", 1).ExamResult.Order.Patient);
+            }
         }
 
         [Fact]
@@ -148,6 +177,32 @@ namespace CDAXmlImport.Tests
                 Assert.Equal("G1#1", locus.ExamID + "#" + locus.No);
                 Assert.Null(access.GetReport("G1", 2));
             }
+        }
+
+        [Fact]
+        public void GetReport_ChildSetsDropWhatTheStoredRecordsNoLongerHold()
+        {
+            Patient patient = new Patient { ID = "P-D1" };
+            Order first = new Order { ExamID = "D1" }, second = new Order { ExamID = "D2" };
+            patient.Orders.Add(first);
+            patient.Orders.Add(second);
+            ExamResult exam = new ExamResult { ExamID = "D1" };
+            exam.Loci.Add(new Locus { ExamID = "D1", No = 1 });
+            exam.Loci.Add(new Locus { ExamID = "D1", No = 2 });
+            Report report = new Report { ExamID = "D1", Revision = 1 };
+            report.ReportAppendixes.Add(new ReportAppendix { ExamID = "D1", Revision = 1, No = 1 });
+            ReportSystemDomain.Patient domainPatient = PatientDelegate.Instance(patient);
+            ReportSystemDomain.ExamResult domainExam = ExamResultDelegate.Instance(exam);
+            ReportSystemDomain.Report domainReport = ReportDelegate.Instance(report);
+            Assert.Equal(new[] { 2, 2, 1 }, new[] { domainPatient.Orders.Count, domainExam.Loci.Count, domainReport.ReportAppendixes.Count });
+
+            patient.Orders.Remove(second);
+            exam.Loci.Remove(exam.Loci.Last());
+            report.ReportAppendixes.Clear();
+
+            Assert.Equal("D1", domainPatient.Orders.Single().ExamID);
+            Assert.Equal(1, domainExam.Loci.Single().No);
+            Assert.Empty(domainReport.ReportAppendixes);
         }
 
         [Fact]
