@@ -4611,6 +4611,12 @@ namespace CDAReportMapping
                         {
                             ff = f.Replace(".jpeg", string.Empty);
                         }
+                        else
+                        {
+                            // An upper-case ending such as .JPG, which the search pattern also
+                            // finds where file names ignore case.
+                            ff = Path.GetFileNameWithoutExtension(f);
+                        }
                         string[] fs = ff.Split('_');
                         if (fs != null)
                         {

@@ -480,7 +480,18 @@ namespace CDAXmlImport
 					}
 					else
 					{
-						format_result = CDACheck(tgtXmlFile);
+						try
+						{
+							format_result = CDACheck(tgtXmlFile);
+						}
+						catch (Exception e1)
+						{
+							// A file that can't be checked fails alone, as one that fails the check.
+							this.operationLogger.Error("CDA取込中にエラーが発生しました。", e1);
+							this.errorReason = e1.Message;
+							this.errorReasonException = e1;
+							format_result = false;
+						}
 						if (!format_result)
 						{
 							this.operationLogger.ErrorFormat("CDA取込 対象ファイル[{0}]は不正データのため無視されます。", tgtXmlFile);
@@ -567,10 +578,8 @@ namespace CDAXmlImport
 									// target path under AppendixImgMoveTarget. The layout is
 									// fields 2, 3, and 4 of the image name, with ".1.4" and ".1.8"
 									// added to the first two. Example: "a_b_c_d_e.jpg" becomes
-									// target\c.1.4\d.1.8\e\a_b_c_d_e.jpg. Only the .jpg and .jpeg
-									// endings are stripped, and the check is case-sensitive. For
-									// any other extension filenameSimple keeps the value from the
-									// previous image, or stays null on the first one.
+									// target\c.1.4\d.1.8\e\a_b_c_d_e.jpg. Any other extension,
+									// such as .JPG, is dropped from its own name in the same way.
 									if (app_mor_trg != null && !isAppendixImageDb && report.ReportAppendixes != null)
 									{
 										String filenameSimple = null;
@@ -583,6 +592,10 @@ namespace CDAXmlImport
 											else if (rapp.FileName.EndsWith(".jpeg"))
 											{
 												filenameSimple = rapp.FileName.Replace(".jpeg", string.Empty);
+											}
+											else
+											{
+												filenameSimple = Path.GetFileNameWithoutExtension(rapp.FileName);
 											}
 
 											splitUnderLane = filenameSimple.Split('_');
@@ -849,6 +862,7 @@ namespace CDAXmlImport
 
 			if (itemCount == 0)
 			{
+				reportDBAccess.Dispose();
 				return;
 			}
 
@@ -995,7 +1009,7 @@ namespace CDAXmlImport
 							TimeSpan ts = DateTime.Now - startTime;
 							this.operationLogger.InfoFormat(
 								"自システム取込 処理件数[{0}] 出力件数[{1}] エラー件数[{2}] 処理時間[{3:dd\\.hh\\:mm\\:ss\\.FFF}]",
-								totalCount,
+								successCount + errorCount,
 								successCount,
 								errorCount,
 								ts);
@@ -1018,6 +1032,7 @@ namespace CDAXmlImport
 				{
 					this.CloseErrorLogger(errorLogger.Key, errorLogger.Value);
 				}
+				reportDBAccess.Dispose();
 			}
 			progressForm.finishProgress();
 			//一時停止中は待機
@@ -1028,7 +1043,6 @@ namespace CDAXmlImport
 					Thread.Sleep(100);
 				}
 			}
-			reportDBAccess.Dispose();
 		}
 
 		/// <summary>
@@ -1100,12 +1114,14 @@ namespace CDAXmlImport
 			}
 
 			// A relative href is resolved against the XML file's folder by changing the process
-			// current folder for a moment. It is put back before DoCheck. If GetFullPath throws,
-			// the current folder stays changed.
+			// current folder for a moment. It is put back before DoCheck, also when GetFullPath
+			// throws.
 			string currentDirectory = Directory.GetCurrentDirectory();
 			//スタイルシートの存在チェックのためにカレントディレクトリを変更
 			Directory.SetCurrentDirectory(Path.GetDirectoryName(fpath));
 
+			try
+			{
 			if (!string.IsNullOrEmpty(styleSheet))
 			{
 				//絶対パスに整形
@@ -1116,9 +1132,12 @@ namespace CDAXmlImport
 					System.Console.WriteLine(Properties.Resources.styleSheetNotFoundMessage);
 				}
 			}
-
+			}
+			finally
+			{
 			//カレントディレクトリを戻す
 			Directory.SetCurrentDirectory(currentDirectory);
+			}
 
 			DataTable resultTable = check.DoCheck(fpath);
 			if (resultTable.Rows.Count > 0)
@@ -1299,6 +1318,11 @@ namespace CDAXmlImport
 		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
 		{
 			base.OnClosing(e);
+			// The user answered No in Window_Closing, so the window stays open.
+			if (e.Cancel)
+			{
+				return;
+			}
 
 			this.operationLogger.Info("#### CDA取込ツール終了 ####\n");
 
@@ -1437,9 +1461,19 @@ namespace CDAXmlImport
 			return children;
 		}
 
+		/// <summary>
+		/// Returns null when the folder cannot be listed, as getDirChildren does.
+		/// </summary>
 		private string[] getDirFiles(string dir)
 		{
-			string[] children = Directory.GetFiles(dir);
+			string[] children = null;
+			try
+			{
+				children = Directory.GetFiles(dir);
+			}
+			catch
+			{
+			}
 			return children;
 		}
 
@@ -1737,9 +1771,12 @@ namespace CDAXmlImport
 							//レポートIDの表示ができているか確認
 							if (this.filterReportID(str3))
 							{
-								// Unlike getDirChildren, GetFiles is not guarded here, so a folder
-								// that cannot be read makes the whole search throw.
+								// A report folder that cannot be read is skipped.
 								string[] fileNamePaths = getDirFiles(str2);
+								if (fileNamePaths == null)
+								{
+									continue;
+								}
 								//ディレクトリ内のファイル数検索
 								foreach (string str4 in fileNamePaths)
 								{

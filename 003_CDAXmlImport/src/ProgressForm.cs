@@ -103,6 +103,7 @@ namespace CDAXmlImport
             this.MessageLabel_TakeinOwn.Visible = false;
             this.MessageLabel1.Visible = false;
             this.MessageLabel2.Visible = false;
+            this.MessageLabel3.Visible = false;
             this.CancelBtn.Visible = true;
             this.CloseBtn.Visible = false;
 
@@ -362,11 +363,11 @@ namespace CDAXmlImport
         {
 
             // 処理中なら確認ダイアログ表示
-            if (CloseBtn.Visible == false)
+            if (CloseBtn.Visible == false && backgroundWorker1.IsBusy)
             {
-                // Asks for confirmation only while CloseBtn is hidden, i.e. while the import is
-                // still running. Once a result or cancel message shows, closing goes ahead without
-                // a prompt.
+                // Asks for confirmation only while the import is still running. Once a result or
+                // cancel message shows, or the worker has ended (the close from
+                // RunWorkerCompleted), closing goes ahead without a prompt.
                 this.CancelBtn.Enabled = false;
                 _waitFlg = true;
 
