@@ -235,7 +235,10 @@ namespace CDAXmlCheckLib
             Directory.SetCurrentDirectory(Path.GetDirectoryName(xmlFilePath));
 
             // The current directory is switched to the XML file's folder around this call, so
-            // relative paths used by the plug-in resolve against the checked file.
+            // relative paths used by the plug-in resolve against the checked file. It is put back
+            // even when the plug-in throws.
+            try
+            {
             object result = extendMethod.Invoke(objExtendCheck, new object[] { inputString, settingParams });
                     if (!Convert.ToBoolean(result))
                     {
@@ -285,8 +288,12 @@ namespace CDAXmlCheckLib
                         }
                     }
 
+            }
+            finally
+            {
             //元の場所に移動
             Directory.SetCurrentDirectory(currentDirectory);
+            }
 
              // Counts every visited node, passed or failed, to keep the index aligned with the
              // position list.

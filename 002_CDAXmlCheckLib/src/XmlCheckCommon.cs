@@ -43,8 +43,9 @@ namespace CDAXmlCheckLib
                     {
                         csvBuilder.Append(row["Line"]).Append(",");
                         csvBuilder.Append(row["Pos"]).Append(",");
-                        csvBuilder.Append(@""""+ row["XPath"] + @"""" ).Append(",");
-                        csvBuilder.Append(@"""" + row["Info"]  + @"""").Append(",");
+                        // A double quote inside a field is doubled, as CSV quoting needs.
+                        csvBuilder.Append(@""""+ row["XPath"].ToString().Replace(@"""", @"""""") + @"""" ).Append(",");
+                        csvBuilder.Append(@"""" + row["Info"].ToString().Replace(@"""", @"""""")  + @"""").Append(",");
                         csvBuilder.Append(@"""" + row["ErrorType"]  + @"""").Append("\r\n");
                     }
                 }
