@@ -94,7 +94,7 @@ namespace CDAReportMapping
             // 患者
             document.recordTarget = new POCD_MT000040RecordTarget[1];
             // Exactly one record target is written. The importer reads only recordTarget[0].
-            document.recordTarget[0] = createRecortTarget(report);
+            document.recordTarget[0] = createRecordTarget(report);
 
             // 担当者
             document.author = createAuthors(report);
@@ -128,7 +128,7 @@ namespace CDAReportMapping
         /// </summary>
         /// <param name="report"></param>
         /// <returns></returns>
-        private POCD_MT000040RecordTarget createRecortTarget(Report report)
+        private POCD_MT000040RecordTarget createRecordTarget(Report report)
         {
             // Wraps the patient role. Kept separate to mirror the CDA nesting recordTarget >
             // patientRole.
@@ -197,12 +197,12 @@ namespace CDAReportMapping
         {
             // Builds the CDA patient with its names, sex, birth date and marital status. Blood
             // type, comments and history travel separately in section 0600.
-            POCD_MT000040Patient patient1 = new POCD_MT000040Patient();
+            POCD_MT000040Patient cdaPatient = new POCD_MT000040Patient();
 
             Patient patient = report.ExamResult.Order.Patient;
 
             // Cleared explicitly so that no determinerCode is set on the patient element.
-            patient1.determinerCode = null;
+            cdaPatient.determinerCode = null;
 
             // 氏名
             List<PN> names = new List<PN>();
@@ -221,50 +221,50 @@ namespace CDAReportMapping
             // SYL 公的な書類に記載される名称 例：戸籍名称
             names.Add(createName("SYL", patient.LName_P, patient.FName_P));
 
-            patient1.name = names.ToArray();
+            cdaPatient.name = names.ToArray();
 
             // 性別
-            patient1.administrativeGenderCode = new CE();
+            cdaPatient.administrativeGenderCode = new CE();
             // The sex code is copied as it is, so an unrecognized value keeps its own code with
             // the display name 不明. Import reads back only the code.
-            patient1.administrativeGenderCode.code = patient.Sex;
-            patient1.administrativeGenderCode.codeSystem = "2.16.840.1.113883.5.1";
+            cdaPatient.administrativeGenderCode.code = patient.Sex;
+            cdaPatient.administrativeGenderCode.codeSystem = "2.16.840.1.113883.5.1";
             // Display names exist only for F, M and UN. Any other code, including null, gets 不明
             // through default.
             switch (patient.Sex)
             {
                 case "F":
-                    patient1.administrativeGenderCode.displayName = "女性";
+                    cdaPatient.administrativeGenderCode.displayName = "女性";
                     break;
                 case "M":
-                    patient1.administrativeGenderCode.displayName = "男性";
+                    cdaPatient.administrativeGenderCode.displayName = "男性";
                     break;
                 case "UN":
-                    patient1.administrativeGenderCode.displayName = "不明";
+                    cdaPatient.administrativeGenderCode.displayName = "不明";
                     break;
                 default:
-                    patient1.administrativeGenderCode.displayName = "不明";
+                    cdaPatient.administrativeGenderCode.displayName = "不明";
                     break;
             }
 
             //生年月日
             if (patient.Birthday != null)
             {
-                patient1.birthTime = new TS();
+                cdaPatient.birthTime = new TS();
                 // Date only, in yyyyMMdd. The importer parses with the same exact format, so a
                 // different format here would make DateTime.ParseExact throw on import.
-                patient1.birthTime.value = ((DateTime)patient.Birthday).ToString("yyyyMMdd");
+                cdaPatient.birthTime.value = ((DateTime)patient.Birthday).ToString("yyyyMMdd");
             }
 
             if (!string.IsNullOrEmpty(patient.Marital))
             {
-                patient1.maritalStatusCode = new CE();
-                patient1.maritalStatusCode.code = patient.Marital;
+                cdaPatient.maritalStatusCode = new CE();
+                cdaPatient.maritalStatusCode.code = patient.Marital;
                 // HL7 MaritalStatus code system. The code is copied unchecked.
-                patient1.maritalStatusCode.codeSystem = "2.16.840.1.113883.5.2";
+                cdaPatient.maritalStatusCode.codeSystem = "2.16.840.1.113883.5.2";
             }
 
-            return patient1;
+            return cdaPatient;
         }
 
         /// <summary>
@@ -333,17 +333,17 @@ namespace CDAReportMapping
             Author author = report.Authors.FirstOrDefault();
             if (author != null)
             {
-                POCD_MT000040Author author1 = new POCD_MT000040Author();
-                author1.time = new TS();
+                POCD_MT000040Author cdaAuthor = new POCD_MT000040Author();
+                cdaAuthor.time = new TS();
                 // The author time carries the draw date to second precision, yyyyMMddHHmmss.
                 // createReport rebuilds DrawDate from author[0].time with that same format. A null
                 // DrawDate leaves a TS with a null value, which the importer skips.
                 if (report.DrawDate != null)
                 {
-                    author1.time.value = report.DrawDate.Value.ToString("yyyyMMddHHmmss");
+                    cdaAuthor.time.value = report.DrawDate.Value.ToString("yyyyMMddHHmmss");
                 }
-                author1.assignedAuthor = createAssignedAuthor(author);
-                authors.Add(author1);
+                cdaAuthor.assignedAuthor = createAssignedAuthor(author);
+                authors.Add(cdaAuthor);
             }
             return authors.ToArray();
         }
@@ -357,46 +357,46 @@ namespace CDAReportMapping
         {
             // The assigned author carries hospital data (id, address, telecom, organization name)
             // plus the person. The author's own ID travels separately as item 0306.
-            POCD_MT000040AssignedAuthor author1 = new POCD_MT000040AssignedAuthor();
+            POCD_MT000040AssignedAuthor assignedAuthor = new POCD_MT000040AssignedAuthor();
 
             // 識別子
-            author1.id = new II[1];
-            author1.id[0] = new II();
-            author1.id[0].root = OID;
+            assignedAuthor.id = new II[1];
+            assignedAuthor.id[0] = new II();
+            assignedAuthor.id[0].root = OID;
             // HospitalID, not the author's ID, becomes the CDA identifier. createAuthor reads it
             // back into HospitalID.
-            author1.id[0].extension = author.HospitalID;
+            assignedAuthor.id[0].extension = author.HospitalID;
 
             if (!string.IsNullOrEmpty(author.HospitalZip)
                 || !string.IsNullOrEmpty(author.HospitalAddressPref)
                 || !string.IsNullOrEmpty(author.HospitalAddressDet))
             {
-                author1.addr = new AD[1];
-                author1.addr[0] = createAddr("WP", author.HospitalZip, ADDR_COUNTRY, author.HospitalAddressPref, "", author.HospitalAddressDet);
+                assignedAuthor.addr = new AD[1];
+                assignedAuthor.addr[0] = createAddr("WP", author.HospitalZip, ADDR_COUNTRY, author.HospitalAddressPref, "", author.HospitalAddressDet);
             }
 
             if (!string.IsNullOrEmpty(author.HospitalTel))
             {
-                author1.telecom = new TEL[1];
-                author1.telecom[0] = createTel("WP", author.HospitalTel);
+                assignedAuthor.telecom = new TEL[1];
+                assignedAuthor.telecom[0] = createTel("WP", author.HospitalTel);
             }
 
             // The organization is written only when a hospital name exists. Its id is not set
             // here.
             if (!string.IsNullOrEmpty(author.Hospital))
             {
-                author1.representedOrganization = new POCD_MT000040Organization();
+                assignedAuthor.representedOrganization = new POCD_MT000040Organization();
 
-                author1.representedOrganization.name = new ON[1];
-                author1.representedOrganization.name[0] = new ON();
-                author1.representedOrganization.name[0].Text = new string[] { author.Hospital };
+                assignedAuthor.representedOrganization.name = new ON[1];
+                assignedAuthor.representedOrganization.name[0] = new ON();
+                assignedAuthor.representedOrganization.name[0].Text = new string[] { author.Hospital };
             }
 
             // Item holds the person. createAuthor casts Item back to POCD_MT000040Person, so
             // another type here would make that cast throw.
-            author1.Item = createAuthorAssignedPerson(author);
+            assignedAuthor.Item = createAuthorAssignedPerson(author);
 
-            return author1;
+            return assignedAuthor;
         }
 
         /// <summary>
@@ -2446,7 +2446,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            p.BloodType = (string)com5.section.text.Text[0];
+                            p.BloodType = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2462,7 +2462,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            p.Comments = (string)com5.section.text.Text[0];
+                            p.Comments = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2478,7 +2478,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            p.DiseaseHistory = (string)com5.section.text.Text[0];
+                            p.DiseaseHistory = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2653,7 +2653,7 @@ namespace CDAReportMapping
                 {
                     // Overrides the inFulfillmentOf value. Both come from the same OrderNumber on
                     // export.
-                    o.OrderNumber = (string)com5.section.text.Text[0];
+                    o.OrderNumber = com5.section.text.Text[0];
                 }
             }
             // 目的
@@ -2668,7 +2668,7 @@ namespace CDAReportMapping
                 }
                 if ((com5.section != null) && (com5.section.text != null) && (com5.section.text.Text != null))
                 {
-                    o.Purpose = (string)com5.section.text.Text[0];
+                    o.Purpose = com5.section.text.Text[0];
                 }
             }
             // 検査項目
@@ -2681,7 +2681,7 @@ namespace CDAReportMapping
                 }
                 if ((com5.section != null) && (com5.section.text != null) && (com5.section.text.Text != null))
                 {
-                    o.Examination = (string)com5.section.text.Text[0];
+                    o.Examination = com5.section.text.Text[0];
                 }
             }
             // 臨床病名
@@ -2695,7 +2695,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.InferenceDisease = (string)com5.section.text.Text[0];
+                            o.InferenceDisease = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2711,7 +2711,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.RequestComment = (string)com5.section.text.Text[0];
+                            o.RequestComment = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2727,7 +2727,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.ExamCondition = (string)com5.section.text.Text[0];
+                            o.ExamCondition = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2761,7 +2761,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.RequestDivID = (string)com5.section.text.Text[0];
+                            o.RequestDivID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2777,7 +2777,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.RequestDivision = (string)com5.section.text.Text[0];
+                            o.RequestDivision = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2793,7 +2793,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.RequestHospital = (string)com5.section.text.Text[0];
+                            o.RequestHospital = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2825,7 +2825,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.Priority = (string)com5.section.text.Text[0];
+                            o.Priority = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2843,7 +2843,7 @@ namespace CDAReportMapping
                         if (com5.section.text.Text != null)
                         {
                             // Exam kind items live in the 0200 section but belong to Order.
-                            o.ExamKindID = (string)com5.section.text.Text[0];
+                            o.ExamKindID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2859,7 +2859,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.ExamKind = (string)com5.section.text.Text[0];
+                            o.ExamKind = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2878,7 +2878,7 @@ namespace CDAReportMapping
                         {
                             // Items 0501 to 0504 are also read into Order, for documents that
                             // carry them only in the body.
-                            o.ResponsibleDoctorID = (string)com5.section.text.Text[0];
+                            o.ResponsibleDoctorID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2895,7 +2895,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.ResponsibleDoctor = (string)com5.section.text.Text[0];
+                            o.ResponsibleDoctor = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2912,7 +2912,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.RequestPersonID = (string)com5.section.text.Text[0];
+                            o.RequestPersonID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2960,7 +2960,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.NeedReportFlag = (string)com5.section.text.Text[0];
+                            o.NeedReportFlag = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -2976,7 +2976,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            o.EmergencyFlag = (string)com5.section.text.Text[0];
+                            o.EmergencyFlag = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3007,7 +3007,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.ExamRoomID = (string)com5.section.text.Text[0];
+                            er.ExamRoomID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3023,7 +3023,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.ExamRoomName = (string)com5.section.text.Text[0];
+                            er.ExamRoomName = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3039,7 +3039,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.ReceiptNumber = (string)com5.section.text.Text[0];
+                            er.ReceiptNumber = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3106,7 +3106,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.CommentOnExam = (string)com5.section.text.Text[0];
+                            er.CommentOnExam = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3122,7 +3122,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.ExamItemCode = (string)com5.section.text.Text[0];
+                            er.ExamItemCode = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3138,7 +3138,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.ExamItemName = (string)com5.section.text.Text[0];
+                            er.ExamItemName = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3154,7 +3154,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.DeviceName = (string)com5.section.text.Text[0];
+                            er.DeviceName = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3170,7 +3170,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.ContrastBolusFlag = (string)com5.section.text.Text[0];
+                            er.ContrastBolusFlag = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3186,7 +3186,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.RIS_ID = (string)com5.section.text.Text[0];
+                            er.RIS_ID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3202,7 +3202,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.Indication = (string)com5.section.text.Text[0];
+                            er.Indication = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3218,7 +3218,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.AccessionNumber = (string)com5.section.text.Text[0];
+                            er.AccessionNumber = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3234,7 +3234,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.StudyInstanceUID = (string)com5.section.text.Text[0];
+                            er.StudyInstanceUID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3250,7 +3250,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.AETitle = (string)com5.section.text.Text[0];
+                            er.AETitle = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3266,7 +3266,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.BodyPartOfExamined = (string)com5.section.text.Text[0];
+                            er.BodyPartOfExamined = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3282,7 +3282,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.IndicateDoctorID = (string)com5.section.text.Text[0];
+                            er.IndicateDoctorID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3298,7 +3298,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.IndicateDoctor = (string)com5.section.text.Text[0];
+                            er.IndicateDoctor = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3314,7 +3314,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.InOut = (string)com5.section.text.Text[0];
+                            er.InOut = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3330,7 +3330,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.WardID = (string)com5.section.text.Text[0];
+                            er.WardID = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3346,7 +3346,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.WardName = (string)com5.section.text.Text[0];
+                            er.WardName = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3362,7 +3362,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.PatientAge = (string)com5.section.text.Text[0];
+                            er.PatientAge = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3378,7 +3378,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.PatientHeight = (string)com5.section.text.Text[0];
+                            er.PatientHeight = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3394,7 +3394,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.PatientWeight = (string)com5.section.text.Text[0];
+                            er.PatientWeight = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3410,7 +3410,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.Handicap = (string)com5.section.text.Text[0];
+                            er.Handicap = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3426,7 +3426,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.Influence = (string)com5.section.text.Text[0];
+                            er.Influence = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3442,7 +3442,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.Allergy = (string)com5.section.text.Text[0];
+                            er.Allergy = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3458,7 +3458,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.Pregnancy = (string)com5.section.text.Text[0];
+                            er.Pregnancy = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3474,7 +3474,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            er.Mobility = (string)com5.section.text.Text[0];
+                            er.Mobility = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3763,7 +3763,7 @@ namespace CDAReportMapping
             if (com5 != null)
             {
                 // Assumes the section, text and Text exist once the item is found.
-                enfDoctor.EnforceDoctorID = (string)com5.section.text.Text[0];
+                enfDoctor.EnforceDoctorID = com5.section.text.Text[0];
                 isReported = true;
             }
             // 検査実施医師姓名
@@ -3771,7 +3771,7 @@ namespace CDAReportMapping
             if (com5 != null)
             {
                 // The whole joined name text goes into the family-name field.
-                enfDoctor.EnforceDoctorLName = (string)com5.section.text.Text[0];
+                enfDoctor.EnforceDoctorLName = com5.section.text.Text[0];
                 isReported = true;
             }
             if (!isReported)
@@ -3798,14 +3798,14 @@ namespace CDAReportMapping
             com5 = getTargetComponent(document, "0509");
             if (com5 != null)
             {
-                enfNurse.EnforceNurseID = (string)com5.section.text.Text[0];
+                enfNurse.EnforceNurseID = com5.section.text.Text[0];
                 isReported = true;
             }
             // 検査実施看護師
             com5 = getTargetComponent(document, "0510");
             if (com5 != null)
             {
-                enfNurse.EnforceNurseLName = (string)com5.section.text.Text[0];
+                enfNurse.EnforceNurseLName = com5.section.text.Text[0];
                 isReported = true;
             }
             if (!isReported)
@@ -3833,7 +3833,7 @@ namespace CDAReportMapping
             com5 = getTargetComponent(document, "0505");
             if (com5 != null)
             {
-                tech.ID = (string)com5.section.text.Text[0];
+                tech.ID = com5.section.text.Text[0];
                 isReported = true;
             }
             // 検査実施技師
@@ -3842,7 +3842,7 @@ namespace CDAReportMapping
             {
                 if ((com5.section != null) && (com5.section.text != null) && (com5.section.text.Text != null))
                 {
-                    tech.LName_S = (string)com5.section.text.Text[0];
+                    tech.LName_S = com5.section.text.Text[0];
                     isReported = true;
                 }
             }
@@ -3855,7 +3855,7 @@ namespace CDAReportMapping
                 {
                     if ((com5.section != null) && (com5.section.text != null) && (com5.section.text.Text != null))
                     {
-                        string hospital = (string)com5.section.text.Text[0];
+                        string hospital = com5.section.text.Text[0];
                         // Only an item tagged with "0506" counts. Substring(5) drops "0506," so
                         // "0506,A" gives "A". Exactly "0506" with nothing after it would throw
                         // ArgumentOutOfRangeException.
@@ -3951,7 +3951,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.Findings = (string)com5.section.text.Text[0];
+                            report.Findings = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3967,7 +3967,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.Diagnosis = (string)com5.section.text.Text[0];
+                            report.Diagnosis = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -3990,7 +3990,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.ReportComment = (string)com5.section.text.Text[0];
+                            report.ReportComment = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4013,7 +4013,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.ReportSummary = (string)com5.section.text.Text[0];
+                            report.ReportSummary = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4030,7 +4030,7 @@ namespace CDAReportMapping
                         if (com5.section.text.Text != null)
                         {
                             // int.Parse throws on an empty or non-numeric revision text.
-                            report.Revision = int.Parse((string)com5.section.text.Text[0]);
+                            report.Revision = int.Parse(com5.section.text.Text[0]);
                         }
                     }
                 }
@@ -4046,7 +4046,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.ReportTitle = (string)com5.section.text.Text[0];
+                            report.ReportTitle = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4062,7 +4062,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.FindingsTitle = (string)com5.section.text.Text[0];
+                            report.FindingsTitle = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4078,7 +4078,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.DiagnosisTitle = (string)com5.section.text.Text[0];
+                            report.DiagnosisTitle = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4095,7 +4095,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.PrintFormName = (string)com5.section.text.Text[0];
+                            report.PrintFormName = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4111,7 +4111,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.CommonMemo = (string)com5.section.text.Text[0];
+                            report.CommonMemo = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4127,7 +4127,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.ReportStatus = (string)com5.section.text.Text[0];
+                            report.ReportStatus = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4143,7 +4143,7 @@ namespace CDAReportMapping
                     {
                         if (com5.section.text.Text != null)
                         {
-                            report.AdditionFlag = (string)com5.section.text.Text[0];
+                            report.AdditionFlag = com5.section.text.Text[0];
                         }
                     }
                 }
@@ -4422,7 +4422,7 @@ namespace CDAReportMapping
             if (com5 != null)
             {
                 // Only the first author ID is restored. The section chain is assumed complete.
-                a.ID = (string)com5.section.text.Text[0];
+                a.ID = com5.section.text.Text[0];
             }
 
             return a;
