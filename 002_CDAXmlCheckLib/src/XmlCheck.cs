@@ -82,8 +82,7 @@ namespace CDAXmlCheckLib
                 chkconfigXmlDocument.XmlResolver = null;
                 if (!File.Exists(chkconfigFilePath))
                 {
-                    DataRow row = null;
-                    row = m_resultDataTable.NewRow();
+                    DataRow row = m_resultDataTable.NewRow();
                     row["Icon"] = "Icons/109_AllAnnotations_Error_24x24_72.ico";
                     row["ErrorType"] = Resources.errorText;
                     row["Info"] = Resources.errorMessageChkconfigNotFound + "[" + chkconfigFilePath + "]";
@@ -101,8 +100,7 @@ namespace CDAXmlCheckLib
                 chkmessageXmlDocument.XmlResolver = null;
                 if (!File.Exists(chkmessageFilePath))
                 {
-                    DataRow row = null;
-                    row = m_resultDataTable.NewRow();
+                    DataRow row = m_resultDataTable.NewRow();
                     row["Icon"] = "Icons/109_AllAnnotations_Error_24x24_72.ico";
                     row["ErrorType"] = Resources.errorText;
                     row["Info"] = Resources.errorMessageChkmessageNotFound + "[" + chkmessageFilePath + "]";
@@ -141,8 +139,7 @@ namespace CDAXmlCheckLib
                     // library. A missing DLL is reported and only that rule is skipped.
                     if (!File.Exists(dllFilePath))
                     {
-                        DataRow row = null;
-                        row = m_resultDataTable.NewRow();
+                        DataRow row = m_resultDataTable.NewRow();
                         row["Icon"] = "Icons/109_AllAnnotations_Error_24x24_72.ico";
                         row["ErrorType"] = Resources.errorText;
                         row["Info"] = Resources.errorMessageDllNotFound + "[" + dllFilePath + "]";
@@ -186,8 +183,7 @@ namespace CDAXmlCheckLib
                         //独自定義チェッククラス名がCheckTagExistsの場合は、XPathで指定した要素が存在しない場合にエラーを出力する
                         if (type == @"CheckTagExists")
             {
-                    DataRow row = null;
-                    row = m_resultDataTable.NewRow();
+                    DataRow row = m_resultDataTable.NewRow();
                 // Any errorType other than exactly "ERROR" is recorded as a warning.
                 if (errorType == @"ERROR")
                 {
@@ -245,19 +241,18 @@ namespace CDAXmlCheckLib
                         // Positions come from a second, independent selection with the same XPath.
                         // Both selections return nodes in document order, so the count-th position
                         // belongs to the count-th node checked here.
-                        System.Collections.Generic.List<IXmlLineInfo> strLinePositionList = GetXmlLineInfoList(xmlFilePath, xPath);
-                        if (strLinePositionList != null)
+                        System.Collections.Generic.List<IXmlLineInfo> lineInfoList = GetXmlLineInfoList(xmlFilePath, xPath);
+                        if (lineInfoList != null)
                         {
-                            int tmpCount = 0;
-                            foreach (IXmlLineInfo xmlLineInfo in strLinePositionList)
+                            int lineInfoIndex = 0;
+                            foreach (IXmlLineInfo xmlLineInfo in lineInfoList)
                             {
                                 // Only the position matching the current node gets a row; e.g.
                                 // when the third node fails, count is 2 and only the third
                                 // position is recorded.
-                                if (count == tmpCount)
+                                if (count == lineInfoIndex)
                                 {
-                                    DataRow row = null;
-                                    row = m_resultDataTable.NewRow();
+                                    DataRow row = m_resultDataTable.NewRow();
 
                                     if (errorType == @"ERROR")
                                     {
@@ -283,7 +278,7 @@ namespace CDAXmlCheckLib
 
                                     m_resultDataTable.Rows.Add(row);
                                 }
-                                tmpCount++;
+                                lineInfoIndex++;
                             }
                         }
                     }
@@ -359,8 +354,7 @@ namespace CDAXmlCheckLib
             //スキーマファイルの存在チェック
             if (!File.Exists(schemaFilePath))
             {
-                DataRow row = null;
-                row = m_resultDataTable.NewRow();
+                DataRow row = m_resultDataTable.NewRow();
                 row["Icon"] = "Icons/109_AllAnnotations_Error_24x24_72.ico";
                 row["ErrorType"] = Resources.errorText;
                 row["Info"] = Resources.errorMessageSchemaFileNotFound + "[" + schemaFilePath + "]";
@@ -408,8 +402,7 @@ namespace CDAXmlCheckLib
                        {
 
                            foreach (var lineInfo in lineInfoList){
-                           DataRow row = null;
-                                row = m_resultDataTable.NewRow();
+                           DataRow row = m_resultDataTable.NewRow();
                            row["Icon"] = "Icons/109_AllAnnotations_Error_24x24_72.ico";
                            row["ErrorType"] = Resources.errorText;
                                 row["Line"] = lineInfo.LineNumber;
@@ -429,8 +422,7 @@ namespace CDAXmlCheckLib
             {
                 // Malformed XML gives one row with the parser's position, and extended checks are
                 // skipped.
-                DataRow row = null;
-                row = m_resultDataTable.NewRow();
+                DataRow row = m_resultDataTable.NewRow();
                 row["Icon"] = "Icons/109_AllAnnotations_Error_24x24_72.ico";
                 row["ErrorType"] = Resources.errorText;
                 row["Line"] = e.LineNumber;
@@ -441,8 +433,7 @@ namespace CDAXmlCheckLib
             }
             catch(XmlSchemaException e)
             {
-                DataRow row = null;
-                row = m_resultDataTable.NewRow();
+                DataRow row = m_resultDataTable.NewRow();
                 row["Icon"] = "Icons/109_AllAnnotations_Error_24x24_72.ico";
                 row["ErrorType"] = Resources.errorText;
                 row["Line"] = e.LineNumber;
