@@ -38,14 +38,13 @@ namespace CDAXmlImport
             Boolean retVal = true;
 
             // CDA.xslの確認
-            string SchemaFilePath = getSchemaFilePath();
-            string SchemaFilePathFull = getSchemaFilePathFull();
-            string xslDir = Path.GetDirectoryName(SchemaFilePathFull);
-            string SchemaFilePathFileName = Path.GetFileNameWithoutExtension(SchemaFilePathFull);
+            string schemaFilePathFull = getSchemaFilePathFull();
+            string xslDir = Path.GetDirectoryName(schemaFilePathFull);
+            string schemaFileName = Path.GetFileNameWithoutExtension(schemaFilePathFull);
             // The stylesheet shares the schema's base name and sits beside it. For example, a
             // setting of "Schema\CDA.xsd" gives "<exe folder>\Schema\CDA.xsl", whatever the
             // current directory is.
-            string xslFilepath = xslDir + @"\" + SchemaFilePathFileName + ".xsl";
+            string xslFilepath = xslDir + @"\" + schemaFileName + ".xsl";
             if (File.Exists(xslFilepath))
             {
                 try
@@ -118,9 +117,6 @@ namespace CDAXmlImport
 
         public string getSchemaFilePath()
         {
-            Assembly myAssembly = Assembly.GetEntryAssembly();
-            string schemaDir = System.IO.Path.GetDirectoryName(myAssembly.Location);
-
             // 設定ファイルのパスを取得
             string schemaFilePath = Properties.Settings.Default.defaultSchemaFilePath;
 

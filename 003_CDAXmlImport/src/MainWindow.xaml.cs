@@ -37,7 +37,7 @@ namespace CDAXmlImport
 		private const int SW_SHOWMINIMIZED = 2;
 
 		private const int CDA_NAME_HOS_CODE = 0;
-		private const int CDA_NAME_PATIEHNT_ID = 1;
+		private const int CDA_NAME_PATIENT_ID = 1;
 		private const int CDA_NAME_EXAM_DATE = 2;
 		private const int CDA_NAME_ACCESSION_NO = 3;
 		private const int CDA_NAME_REPORT_ID = 4;
@@ -47,7 +47,7 @@ namespace CDAXmlImport
 
 		private const int DGRID_RESULT_EXAM_DATE_NUM = 3;
 		private const int DGRID_RESULT_TARGET_DIR_NUM = 7;
-		private const int DIR_POS_EXAM_DATE_FROM_SPLIT_ARRAY_LANGTH = -3;
+		private const int DIR_POS_EXAM_DATE_FROM_SPLIT_ARRAY_LENGTH = -3;
 		private const int DIR_POS_SEARCH_DIR_ROOT = -3;
 
 		private ProgressForm progressForm;
@@ -325,7 +325,7 @@ namespace CDAXmlImport
 					string cda2Name = System.IO.Path.GetFileName(b);
 					string[] cda1NameSeparated = SeparateUnderscore(cda1Name);
 					string[] cda2NameSeparated = SeparateUnderscore(cda2Name);
-					return cda1NameSeparated[2].CompareTo(cda2NameSeparated[2]);
+					return cda1NameSeparated[CDA_NAME_EXAM_DATE].CompareTo(cda2NameSeparated[CDA_NAME_EXAM_DATE]);
 				});
 			}
 
@@ -333,7 +333,7 @@ namespace CDAXmlImport
 			string sameReportIdOverwriteModeConfig = appSettings["SameReportIdOverwriteMode"];
 
 			string appendixImgMethod = appSettings["AppendixImgMethod"];
-			string app_mor_trg = appSettings["AppendixImgMoveTarget"];
+			string appendixImgMoveTarget = appSettings["AppendixImgMoveTarget"];
 
 			string checkErrCDASaveTarget = appSettings["CheckErrCDASaveTarget"];
 			// Created up front so that copies of files that fail the schema check have somewhere
@@ -381,14 +381,14 @@ namespace CDAXmlImport
 			CDAReader cdaReader = new CDAReader();
 
 			string fileNameWithoutExtension = null;
-			string[] splitUnderLane;
+			string[] splitUnderscore;
 
 			bool skipFlag = false;
-			bool takein = false;
+			bool reportExists = false;
 
 			bool isSuccess = true;
 
-			bool format_result;
+			bool formatResult;
 
 			this.errorReason = null;
 			this.errorReasonException = null;
@@ -466,7 +466,7 @@ namespace CDAXmlImport
 					string directoryName = Path.GetDirectoryName(tgtXmlFile);
 					fileNameWithoutExtension = Path.GetFileNameWithoutExtension(tgtXmlFile);
 
-					splitUnderLane = fileNameWithoutExtension.Split('_');
+					splitUnderscore = fileNameWithoutExtension.Split('_');
 
 					this.totalCount += 1;
 
@@ -474,7 +474,7 @@ namespace CDAXmlImport
 					// ID, exam date, accession number, report ID, and revision. Other files are
 					// only logged. They get no status row and add nothing to the error count or
 					// progress.
-					if (splitUnderLane == null || splitUnderLane.Count() != 6)
+					if (splitUnderscore == null || splitUnderscore.Count() != 6)
 					{
 						this.operationLogger.ErrorFormat("CDA取込 対象ファイル[{0}]はファイル命名規則が不正なため無視されます。", tgtXmlFile);
 					}
@@ -482,7 +482,7 @@ namespace CDAXmlImport
 					{
 						try
 						{
-							format_result = CDACheck(tgtXmlFile);
+							formatResult = CDACheck(tgtXmlFile);
 						}
 						catch (Exception e1)
 						{
@@ -490,9 +490,9 @@ namespace CDAXmlImport
 							this.operationLogger.Error("CDA取込中にエラーが発生しました。", e1);
 							this.errorReason = e1.Message;
 							this.errorReasonException = e1;
-							format_result = false;
+							formatResult = false;
 						}
-						if (!format_result)
+						if (!formatResult)
 						{
 							this.operationLogger.ErrorFormat("CDA取込 対象ファイル[{0}]は不正データのため無視されます。", tgtXmlFile);
 							if (checkErrCDASaveTarget != null)
@@ -532,7 +532,7 @@ namespace CDAXmlImport
 						Report report = null;
 						inputStatus = "";
 
-						if (format_result)
+						if (formatResult)
 						{
 							this.operationLogger.InfoFormat("CDA取込 対象ファイル[{0}]を処理します。", tgtXmlFile);
 							skipFlag = false;
@@ -546,17 +546,17 @@ namespace CDAXmlImport
 
 								cda = cdaReader.ReadCDA(tgtXmlFile);
 
-								splitUnderLane = fileNameWithoutExtension.Split('_');
-								string reportId = splitUnderLane[CDA_NAME_REPORT_ID];
-								int revision = int.Parse(splitUnderLane[CDA_NAME_REVISION]);
+								splitUnderscore = fileNameWithoutExtension.Split('_');
+								string reportId = splitUnderscore[CDA_NAME_REPORT_ID];
+								int revision = int.Parse(splitUnderscore[CDA_NAME_REVISION]);
 
 								report = cdaMapper.ImportCDA(cda, directoryName, fileNameWithoutExtension, reportId, revision);
 
 								// ExistReport decides between overwrite and skip. A skipped report
 								// still counts as a success and is shown as "スキップ".
-								takein = reportDBAccess.ExistReport(report);
+								reportExists = reportDBAccess.ExistReport(report);
 								skipFlag = false;
-								if (takein)
+								if (reportExists)
 								{
 									if (isSameReportIdOverwrite)
 									{
@@ -580,7 +580,7 @@ namespace CDAXmlImport
 									// added to the first two. Example: "a_b_c_d_e.jpg" becomes
 									// target\c.1.4\d.1.8\e\a_b_c_d_e.jpg. Any other extension,
 									// such as .JPG, is dropped from its own name in the same way.
-									if (app_mor_trg != null && !isAppendixImageDb && report.ReportAppendixes != null)
+									if (appendixImgMoveTarget != null && !isAppendixImageDb && report.ReportAppendixes != null)
 									{
 										String filenameSimple = null;
 										foreach (ReportAppendix rapp in report.ReportAppendixes)
@@ -598,16 +598,16 @@ namespace CDAXmlImport
 												filenameSimple = Path.GetFileNameWithoutExtension(rapp.FileName);
 											}
 
-											splitUnderLane = filenameSimple.Split('_');
+											splitUnderscore = filenameSimple.Split('_');
 
-											string imgTgt = app_mor_trg;
+											string imgTgt = appendixImgMoveTarget;
 
 											if (!imgTgt.EndsWith("\\"))
 											{
 												imgTgt = imgTgt + "\\";
 											}
 
-											imgTgt = imgTgt + splitUnderLane[2] + ".1.4" + "\\" + splitUnderLane[3] + ".1.8" + "\\" + splitUnderLane[4];
+											imgTgt = imgTgt + splitUnderscore[CDA_NAME_EXAM_DATE] + ".1.4" + "\\" + splitUnderscore[CDA_NAME_ACCESSION_NO] + ".1.8" + "\\" + splitUnderscore[CDA_NAME_REPORT_ID];
 											String imgTgtName = imgTgt + "\\" + rapp.FileName;
 											rapp.FileName = imgTgtName;
 										}
@@ -618,21 +618,21 @@ namespace CDAXmlImport
 									// Images are copied only after SetReport succeeds, from the
 									// source folder to the path written above. A failed copy is
 									// logged but does not mark the report as failed.
-									if (isSuccess && app_mor_trg != null && !isAppendixImageDb && report.ReportAppendixes != null)
+									if (isSuccess && appendixImgMoveTarget != null && !isAppendixImageDb && report.ReportAppendixes != null)
 									{
 										foreach (ReportAppendix rapp in report.ReportAppendixes)
 										{
 											String srcName = directoryName + "\\" + Path.GetFileName(rapp.FileName);
 
-											String dicName = Path.GetDirectoryName(rapp.FileName);
+											String dirName = Path.GetDirectoryName(rapp.FileName);
 
 											try
 											{
-												Directory.CreateDirectory(dicName);
+												Directory.CreateDirectory(dirName);
 
 												String copyName = rapp.FileName;
 												File.Copy(srcName, copyName, true);
-												this.operationLogger.InfoFormat("添付画像[{0}]を[{1}]にコピーしました。", rapp.FileName, dicName);
+												this.operationLogger.InfoFormat("添付画像[{0}]を[{1}]にコピーしました。", rapp.FileName, dirName);
 											}
 											catch (Exception)
 											{
@@ -717,8 +717,8 @@ namespace CDAXmlImport
 							// still be null when reading or mapping failed.
 							string fileName = Path.GetFileName(tgtXmlFile);
 							string[] fileNameSeparated = SeparateUnderscore(fileName);
-							string reportId = fileNameSeparated[4];
-							string[] extSeparated = fileNameSeparated[5].Split('.');
+							string reportId = fileNameSeparated[CDA_NAME_REPORT_ID];
+							string[] extSeparated = fileNameSeparated[CDA_NAME_REVISION].Split('.');
 							int revision = int.Parse(extSeparated[0]);
 
 							this.errorLogger.ErrorFormat("レポートID[{0}] 改版番号[{1}] ({2})", reportId, revision, tgtXmlFile);
@@ -875,7 +875,7 @@ namespace CDAXmlImport
 					string cda2Name = System.IO.Path.GetFileName(b);
 					string[] cda1NameSeparated = SeparateUnderscore(cda1Name);
 					string[] cda2NameSeparated = SeparateUnderscore(cda2Name);
-					return cda1NameSeparated[2].CompareTo(cda2NameSeparated[2]);
+					return cda1NameSeparated[CDA_NAME_EXAM_DATE].CompareTo(cda2NameSeparated[CDA_NAME_EXAM_DATE]);
 				});
 			}
 
@@ -910,10 +910,10 @@ namespace CDAXmlImport
 
 					string fileName = Path.GetFileName(cdaFileNameFull);
 					string[] fileNameSeparated = SeparateUnderscore(fileName);
-					string reportId = fileNameSeparated[4];
+					string reportId = fileNameSeparated[CDA_NAME_REPORT_ID];
 					// Field 5 still holds ".xml", so the revision is the part before the first
 					// dot. Example: "…_R1_3.xml" gives 3.
-					int revision = int.Parse(fileNameSeparated[5].Split('.')[0]);
+					int revision = int.Parse(fileNameSeparated[CDA_NAME_REVISION].Split('.')[0]);
 
 					decimal result = 0;
 
@@ -1283,12 +1283,12 @@ namespace CDAXmlImport
 				if (index >= 0)
 				{
 					//DataRowViewで全センテンスの値を集める
-					DataRowView dataRow1 = (DataRowView)dgridResult.Items[index];
+					DataRowView rowView = (DataRowView)dgridResult.Items[index];
 
 					//パス取得
-					string xmlPath = (string)dataRow1["_TargetXMLPath"];
+					string xmlPath = (string)rowView["_TargetXMLPath"];
 
-					showCDAViewr(xmlPath);
+					showCDAViewer(xmlPath);
 				}
 			}
 		}
@@ -1532,14 +1532,14 @@ namespace CDAXmlImport
 				return false;
 			}
 
-			string[] extSeparated = cdaNameSeparated[5].Split('.');
+			string[] extSeparated = cdaNameSeparated[CDA_NAME_REVISION].Split('.');
 			string cmpCdaNameSeparated = extSeparated[0];
 
 			//ファイル命名規則チェック
 			if (!(extSeparated.Length > 1
 				&& extSeparated[1].Equals("xml")
 				&& this.filterHospitalCode(cdaNameSeparated[CDA_NAME_HOS_CODE])
-				&& this.filterPatientID(cdaNameSeparated[CDA_NAME_PATIEHNT_ID])
+				&& this.filterPatientID(cdaNameSeparated[CDA_NAME_PATIENT_ID])
 				&& this.filterExamDate(cdaNameSeparated[CDA_NAME_EXAM_DATE])
 				&& this.filterReportID(cdaNameSeparated[CDA_NAME_REPORT_ID])
 				&& this.filterAccessionNo(cdaNameSeparated[CDA_NAME_ACCESSION_NO])
@@ -1631,7 +1631,7 @@ namespace CDAXmlImport
 				string cda2Name = System.IO.Path.GetFileName(b);
 				string[] cda1NameSeparated = SeparateUnderscore(cda1Name);
 				string[] cda2NameSeparated = SeparateUnderscore(cda2Name);
-				return cda1NameSeparated[2].CompareTo(cda2NameSeparated[2]);
+				return cda1NameSeparated[CDA_NAME_EXAM_DATE].CompareTo(cda2NameSeparated[CDA_NAME_EXAM_DATE]);
 			});
 
 			this.setSearchResultListFromFullPath(tgtXmlPaths);
@@ -1697,16 +1697,16 @@ namespace CDAXmlImport
 				{
 					if (this.rbtnShowList.IsChecked.Value)
 					{
-						string examDate = cdaFileNameSeparated[2];
-						string reportID = cdaFileNameSeparated[4];
-						string accessionNo = cdaFileNameSeparated[3];
-						string patientID = cdaFileNameSeparated[1];
+						string examDate = cdaFileNameSeparated[CDA_NAME_EXAM_DATE];
+						string reportID = cdaFileNameSeparated[CDA_NAME_REPORT_ID];
+						string accessionNo = cdaFileNameSeparated[CDA_NAME_ACCESSION_NO];
+						string patientID = cdaFileNameSeparated[CDA_NAME_PATIENT_ID];
 						string format = "yyyyMMdd";
 						// ParseExact with no culture uses the current culture, and the shown date
 						// is formatted to local settings. Invalid dates are already filtered out
 						// by filterYYYYMMDD.
 						DateTime dt = System.DateTime.ParseExact(examDate, format, null);
-						int revision = int.Parse(cdaFileNameSeparated[5].Split('.')[0]);
+						int revision = int.Parse(cdaFileNameSeparated[CDA_NAME_REVISION].Split('.')[0]);
 
 						this.setResultRow(false, accessionNo, dt.ToShortDateString(), patientID, reportID, revision, "", cdaFileNameFull);
 					}
@@ -1723,13 +1723,13 @@ namespace CDAXmlImport
 			string[] cdaFileNameSeparated = SeparateUnderscore(cdaFileName);
 			if (this.filterCDA(cdaFileNameSeparated))
 			{
-				string examDate = cdaFileNameSeparated[2];
-				string reportID = cdaFileNameSeparated[4];
-				string accessionNo = cdaFileNameSeparated[3];
-				string patientID = cdaFileNameSeparated[1];
+				string examDate = cdaFileNameSeparated[CDA_NAME_EXAM_DATE];
+				string reportID = cdaFileNameSeparated[CDA_NAME_REPORT_ID];
+				string accessionNo = cdaFileNameSeparated[CDA_NAME_ACCESSION_NO];
+				string patientID = cdaFileNameSeparated[CDA_NAME_PATIENT_ID];
 				string format = "yyyyMMdd";
 				DateTime dt = System.DateTime.ParseExact(examDate, format, null);
-				int revision = int.Parse(cdaFileNameSeparated[5].Split('.')[0]);
+				int revision = int.Parse(cdaFileNameSeparated[CDA_NAME_REVISION].Split('.')[0]);
 
 				this.setResultRow(false, accessionNo, dt.ToShortDateString(), patientID, reportID, revision, state, cdaFileNameFull);
 				ret += 1;
@@ -1750,41 +1750,41 @@ namespace CDAXmlImport
 		{
 			int ret = 0;
 
-			string[] dirPath = getDirChildren(baseDir);
+			string[] dateDirs = getDirChildren(baseDir);
 
-			if (dirPath != null)
+			if (dateDirs != null)
 			{
-				foreach (string str in dirPath)
+				foreach (string dateDir in dateDirs)
 				{
-					string str1 = System.IO.Path.GetFileName(str);
-					if (this.filterDummyYYYYMMDD(str1))
+					string dateDirName = System.IO.Path.GetFileName(dateDir);
+					if (this.filterDummyYYYYMMDD(dateDirName))
 					{
-						string[] dirChildren2Path = getDirChildren(str);
-						if (dirChildren2Path == null)
+						string[] reportDirs = getDirChildren(dateDir);
+						if (reportDirs == null)
 						{
 							continue;
 						}
 						//日付からさらに子ディレクトリ
-						foreach (string str2 in dirChildren2Path)
+						foreach (string reportDir in reportDirs)
 						{
-							string str3 = System.IO.Path.GetFileName(str2);
+							string reportDirName = System.IO.Path.GetFileName(reportDir);
 							//レポートIDの表示ができているか確認
-							if (this.filterReportID(str3))
+							if (this.filterReportID(reportDirName))
 							{
 								// A report folder that cannot be read is skipped.
-								string[] fileNamePaths = getDirFiles(str2);
+								string[] fileNamePaths = getDirFiles(reportDir);
 								if (fileNamePaths == null)
 								{
 									continue;
 								}
 								//ディレクトリ内のファイル数検索
-								foreach (string str4 in fileNamePaths)
+								foreach (string filePath in fileNamePaths)
 								{
-									string fileName = System.IO.Path.GetFileName(str4);
+									string fileName = System.IO.Path.GetFileName(filePath);
 									string[] fileNameSeparated = SeparateUnderscore(fileName);
 									if (this.filterCDA(fileNameSeparated))
 									{
-										this.searchDirList.Add(str4);
+										this.searchDirList.Add(filePath);
 										ret += 1;
 									}
 								}
@@ -1809,7 +1809,7 @@ namespace CDAXmlImport
 		/// CDAファイルをCDAビューア表示する
 		/// </summary>
 		/// <param name="xmlPath">CDAファイルパス</param>
-		private void showCDAViewr(string xmlPath)
+		private void showCDAViewer(string xmlPath)
 		{
 			//XMLファイルの存在チェック
 			if (File.Exists(xmlPath))
@@ -1851,7 +1851,7 @@ namespace CDAXmlImport
 		{
 			// The ProgressForm is shown modally and runs ProgressForm_DoWork on its own worker. It
 			// is stored in a field so the worker can read _waitFlg and report counts.
-			using (progressForm = new ProgressForm(new DoWorkEventHandler(ProgressForm_DoWork), (object)100))
+			using (progressForm = new ProgressForm(new DoWorkEventHandler(ProgressForm_DoWork), 100))
 			{
 				progressForm.CancelDialogMessageString = "CDA取込を中止しますか？";
 				progressForm.CancelDialogButtonString = "CDA取込の中断";
@@ -1886,7 +1886,7 @@ namespace CDAXmlImport
 		{
 			// Must run before the max-count and worker logic, which read _isDgridResultSelected.
 			IsDgridResultSelected();
-			using (progressForm = new ProgressForm(new DoWorkEventHandler(ProgressForm_TakeinOwnSystem_DoWork), (object)100))
+			using (progressForm = new ProgressForm(new DoWorkEventHandler(ProgressForm_TakeinOwnSystem_DoWork), 100))
 			{
 				this.progressForm.MessageTakeinOwn_Visible();
 				this.progressForm.CancelDialogMessageString = "自システム取込を中止しますか？";
@@ -1983,17 +1983,17 @@ namespace CDAXmlImport
 		/// </summary>
 		public string getSearchRootFromXMLFullPath(string xmlFullPath)
 		{
-			string[] strArray1 = xmlFullPath.Split('\\');
+			string[] pathParts = xmlFullPath.Split('\\');
 
-			int length = strArray1.Length + DIR_POS_SEARCH_DIR_ROOT;
+			int length = pathParts.Length + DIR_POS_SEARCH_DIR_ROOT;
 
-			string[] strArray2 = new string[length];
+			string[] rootParts = new string[length];
 
-			Array.Copy(strArray1, 0, strArray2, 0, length);
+			Array.Copy(pathParts, 0, rootParts, 0, length);
 
 			string ret = "";
 
-			foreach (string str in strArray2)
+			foreach (string str in rootParts)
 			{
 				ret += str + '\\';
 			}

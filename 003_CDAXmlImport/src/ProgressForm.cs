@@ -98,7 +98,7 @@ namespace CDAXmlImport
             backgroundWorker1.WorkerSupportsCancellation = true;
 
             // Start state: only the import message and the cancel button show. The result labels
-            // stay hidden until SetMessage, SetErorrMessage or a confirmed cancel.
+            // stay hidden until SetMessage, SetErrorMessage or a confirmed cancel.
             this.MessageLabel.Visible = true;
             this.MessageLabel_TakeinOwn.Visible = false;
             this.MessageLabel1.Visible = false;
@@ -165,8 +165,7 @@ namespace CDAXmlImport
 
                 // CancelAsync only requests a stop. The form closes when RunWorkerCompleted runs,
                 // and DoWork decides whether that reports Cancelled.
-                var someErorrMessage3 = CDAXmlImport.Properties.Resources.outputErrorMessage3;
-                this.MessageLabel3.Text = someErorrMessage3;
+                this.MessageLabel3.Text = CDAXmlImport.Properties.Resources.outputErrorMessage3;
                 this.MessageLabel3.Visible = true;
                 this.MessageLabel_TakeinOwn.Visible = false;
                 this.MessageLabel.Visible = false;
@@ -197,15 +196,13 @@ namespace CDAXmlImport
             if (this.errorCount == 0)
             {
                 //正常終了
-                var someSuccessMessage = CDAXmlImport.Properties.Resources.outputSuccessMessage;
-                SetMessage(someSuccessMessage);
+                SetMessage(CDAXmlImport.Properties.Resources.outputSuccessMessage);
             }
             else
             {
                 //ERROR
-                var someErrorMessage1 = String.Format(CDAXmlImport.Properties.Resources.outputErorrMessage1, _errorCount);
-                var someErrorMessage2 = CDAXmlImport.Properties.Resources.outputErorrMessage2;
-                SetErorrMessage(someErrorMessage1, someErrorMessage2);
+                SetErrorMessage(String.Format(CDAXmlImport.Properties.Resources.outputErorrMessage1, _errorCount),
+                    CDAXmlImport.Properties.Resources.outputErorrMessage2);
             }
         }
 
@@ -217,7 +214,7 @@ namespace CDAXmlImport
         /// <summary>
         /// エラーメッセージ変更用デリゲート
         /// </summary>
-        private delegate void delSetErorrMessage(string msg1, string msg2);
+        private delegate void delSetErrorMessage(string msg1, string msg2);
 
         /// <summary>
         /// 任意のスレッドのラベルを安全に変更する処理
@@ -250,11 +247,11 @@ namespace CDAXmlImport
         /// 任意のスレッドのラベルを安全に変更する処理
         /// </summary>
         /// <param name="msg"></param>
-        private void SetErorrMessage(string msg1, string msg2)
+        private void SetErrorMessage(string msg1, string msg2)
         {
             if (MessageLabel1.InvokeRequired || MessageLabel2.InvokeRequired)
             {
-                delSetErorrMessage del = new delSetErorrMessage(SetErorrMessage);
+                delSetErrorMessage del = new delSetErrorMessage(SetErrorMessage);
                 this.Invoke(del, new object[] { msg1 , msg2});
             }
             else
@@ -278,33 +275,33 @@ namespace CDAXmlImport
         private void backgroundWorker1_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
             //引数から、処理件数をパーセントに変換する
-            int progressVal = (int)e.ProgressPercentage;
+            int progressVal = e.ProgressPercentage;
 
             // ProgressPercentage carries the processed item count, not a percentage. Integer
             // division truncates before the result reaches the double: 7 of 30 gives 700 / 30 =
             // 23. maxCount must be nonzero here, or this throws.
-            double progressParcent = progressVal * 100 / maxCount;
+            double progressPercent = progressVal * 100 / maxCount;
 
             //progressCounterを精査
-            if (progressParcent < progressBar.Minimum)
+            if (progressPercent < progressBar.Minimum)
             {
                 // Clamped because assigning a value outside Minimum..Maximum to ProgressBar.Value
                 // throws.
                 progressBar.Value = progressBar.Minimum;
             }
-            else if (progressBar.Maximum < progressParcent)
+            else if (progressBar.Maximum < progressPercent)
             {
                 progressBar.Value = progressBar.Maximum;
             }
             else
             {
-                progressBar.Value = (int)progressParcent;
+                progressBar.Value = (int)progressPercent;
             }
 
             //処理件数最大値表示を更新
             this.countLabel.Text = String.Format("( {0,0:D} / {1,0:D} 件)", progressVal, maxCount);
             //プロセスウィンドウに進捗をパーセントで表示する
-            this.progressLabel.Text = String.Format("{0,0:D} %",(int)progressParcent);
+            this.progressLabel.Text = String.Format("{0,0:D} %",(int)progressPercent);
             this.errorCountLabel.Text = String.Format("エラー {0,0:D} 件", errorCount);
             // hh is the hours part of the TimeSpan, so whole days are dropped: 26 hours shows as
             // 02. The clock runs from form construction, not from Shown.
@@ -380,8 +377,7 @@ namespace CDAXmlImport
                 if (dResult == DialogResult.OK)
                 {
 
-                    var someErorrMessage3 = CDAXmlImport.Properties.Resources.outputErrorMessage3;
-                    this.MessageLabel3.Text = someErorrMessage3;
+                    this.MessageLabel3.Text = CDAXmlImport.Properties.Resources.outputErrorMessage3;
                     this.MessageLabel3.Visible = true;
                     this.MessageLabel_TakeinOwn.Visible = false;
                     this.MessageLabel.Visible = false;
