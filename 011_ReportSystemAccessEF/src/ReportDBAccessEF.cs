@@ -31,8 +31,8 @@ namespace ReportSystemAccessEF
         {
             // The logger is created before connecting, so it is ready for every operation that
             // follows.
-            CDALoggerCreator cg = new CDALoggerCreator();
-            logger = cg.CreateOperationLogger();
+            CDALoggerCreator creator = new CDALoggerCreator();
+            logger = creator.CreateOperationLogger();
 
             // The context is opened in the constructor and kept for the life of this object.
             // Dispose must be called to release it.
@@ -935,9 +935,9 @@ namespace ReportSystemAccessEF
             if (report.ExamResult.Loci != null)
             {
                 // 親に登録するために一時オブジェクトに変換する
-                foreach (ReportSystemDomain.Locus temp in report.ExamResult.Loci)
+                foreach (ReportSystemDomain.Locus domainLocus in report.ExamResult.Loci)
                 {
-                    locus = ConvertLocus(temp);
+                    locus = ConvertLocus(domainLocus);
                     examResult.Loci.Add(locus);
                 }
             }
@@ -945,50 +945,50 @@ namespace ReportSystemAccessEF
             if (report.ExamResult.Chemicals != null)
             {
                 // 親に登録するために一時オブジェクトに変換する
-                foreach (ReportSystemDomain.Chemical temp in report.ExamResult.Chemicals)
+                foreach (ReportSystemDomain.Chemical domainChemical in report.ExamResult.Chemicals)
                 {
-                    chemical = ConvertChemical(temp);
+                    chemical = ConvertChemical(domainChemical);
                     examResult.Chemicals.Add(chemical);
                 }
             }
 
             if (report.ExamResult.Equipments != null)
             {
-                foreach (ReportSystemDomain.Equipment temp in report.ExamResult.Equipments)
+                foreach (ReportSystemDomain.Equipment domainEquipment in report.ExamResult.Equipments)
                 {
-                    equipment = ConvertEquipment(temp);
+                    equipment = ConvertEquipment(domainEquipment);
                     examResult.Equipments.Add(equipment);
                 }
             }
             if (report.ExamResult.Procedures != null)
             {
-                foreach (ReportSystemDomain.Procedure temp in report.ExamResult.Procedures)
+                foreach (ReportSystemDomain.Procedure domainProcedure in report.ExamResult.Procedures)
                 {
-                    procedure = ConvertProcedure(temp);
+                    procedure = ConvertProcedure(domainProcedure);
                     examResult.Procedures.Add(procedure);
                 }
             }
             if (report.ExamResult.EnforceDoctors != null)
             {
-                foreach (ReportSystemDomain.EnforceDoctor temp in report.ExamResult.EnforceDoctors)
+                foreach (ReportSystemDomain.EnforceDoctor domainEnforceDoctor in report.ExamResult.EnforceDoctors)
                 {
-                    enforceDoctor = ConvertEnforceDoctor(temp);
+                    enforceDoctor = ConvertEnforceDoctor(domainEnforceDoctor);
                     examResult.EnforceDoctors.Add(enforceDoctor);
                 }
             }
             if (report.ExamResult.EnforceNurses != null)
             {
-                foreach (ReportSystemDomain.EnforceNurse temp in report.ExamResult.EnforceNurses)
+                foreach (ReportSystemDomain.EnforceNurse domainEnforceNurse in report.ExamResult.EnforceNurses)
                 {
-                    enforceNurse = ConvertEnforceNurse(temp);
+                    enforceNurse = ConvertEnforceNurse(domainEnforceNurse);
                     examResult.EnforceNurses.Add(enforceNurse);
                 }
             }
             if (report.ExamResult.Technologists != null)
             {
-                foreach (ReportSystemDomain.Technologist temp in report.ExamResult.Technologists)
+                foreach (ReportSystemDomain.Technologist domainTechnologist in report.ExamResult.Technologists)
                 {
-                    technologist = ConvertTechnologist(temp);
+                    technologist = ConvertTechnologist(domainTechnologist);
                     examResult.Technologists.Add(technologist);
                 }
             }
@@ -1009,35 +1009,35 @@ namespace ReportSystemAccessEF
             // way.
             if (report.Authors != null)
             {
-                foreach (ReportSystemDomain.Author temp in report.Authors)
+                foreach (ReportSystemDomain.Author domainAuthor in report.Authors)
                 {
-                    author = ConvertAuthor(temp);
+                    author = ConvertAuthor(domainAuthor);
                     // 親（Report）に子（Author）を登録
                     efReport.Authors.Add(author);
                 }
             }
             if (report.Authenticators != null)
             {
-                foreach (ReportSystemDomain.Authenticator temp in report.Authenticators)
+                foreach (ReportSystemDomain.Authenticator domainAuthenticator in report.Authenticators)
                 {
-                    authenticator = ConvertAuthenticator(temp);
+                    authenticator = ConvertAuthenticator(domainAuthenticator);
                     efReport.Authenticators.Add(authenticator);
                 }
             }
             if (report.Transcribers != null)
             {
-                foreach (ReportSystemDomain.Transcriber temp in report.Transcribers)
+                foreach (ReportSystemDomain.Transcriber domainTranscriber in report.Transcribers)
                 {
-                    transcriber = ConvertTranscriber(temp);
+                    transcriber = ConvertTranscriber(domainTranscriber);
                     // 親（Report）に子（Transcriber）を登録
                     efReport.Transcribers.Add(transcriber);
                 }
             }
             if (report.ReportAppendixes != null)
             {
-                foreach (ReportSystemDomain.ReportAppendix temp in report.ReportAppendixes)
+                foreach (ReportSystemDomain.ReportAppendix domainReportAppendix in report.ReportAppendixes)
                 {
-                    reportAppendix = ConvertReportAppendix(temp);
+                    reportAppendix = ConvertReportAppendix(domainReportAppendix);
                     // 親（Report）に子（ReportAppendix）を登録
                     efReport.ReportAppendixes.Add(reportAppendix);
                 }
@@ -1051,7 +1051,7 @@ namespace ReportSystemAccessEF
         /// </summary>
         /// <param name="reportAppendix"></param>
         /// <param name="filePath"></param>
-        private bool ReaderAppendixFile(ReportAppendix reportAppendix, string filePath)
+        private bool ReadAppendixFile(ReportAppendix reportAppendix, string filePath)
         {
             // パラメータの添付ファイル情報でレポート添付ファイルデータを作成
             ReportAppendixData reportAppendixData = new ReportAppendixData
@@ -1138,7 +1138,7 @@ namespace ReportSystemAccessEF
                 {
                     foreach (ReportAppendix reportAppendix in report.ReportAppendixes)
                     {
-                        ReaderAppendixFile(reportAppendix, filePath);
+                        ReadAppendixFile(reportAppendix, filePath);
                     }
                 }
             }
@@ -1158,8 +1158,8 @@ namespace ReportSystemAccessEF
             var query = context.Reports
                     .Where(d => d.ExamID == report.ExamID && d.Revision == report.Revision);
 
-            Report efref = query.FirstOrDefault();
-            if (efref != null)
+            Report storedReport = query.FirstOrDefault();
+            if (storedReport != null)
             {
                 return true;
             }
@@ -1209,7 +1209,7 @@ namespace ReportSystemAccessEF
         // 標準テーブルに取込処理を実行する
         public decimal ExecuteImportProprietarySystemProcedure(string reportID, int revision)
         {
-            decimal reValue = 0;
+            decimal result = 0;
 
             using (System.Data.Entity.DbContextTransaction transaction = context.Database.BeginTransaction())
             {
@@ -1223,17 +1223,17 @@ namespace ReportSystemAccessEF
                     transaction.Commit();
                     // The value is read after the commit. A failure in the call or the commit is
                     // rethrown, so -1 is never returned to the caller.
-                    reValue = (decimal)returnValue.Value;
+                    result = (decimal)returnValue.Value;
                 } 
                 catch (Exception e)
                 {
                     logger.Error("自システム取込プロシージャの実行に失敗しました。", e);
                     transaction.Rollback();
-                    reValue = -1;
+                    result = -1;
                     throw new ReportSystemAccessException("自システム取込プロシージャの実行に失敗しました。", e);
                 }
             }
-            return reValue;
+            return result;
         }
     }
 }
