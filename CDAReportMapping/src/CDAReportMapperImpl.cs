@@ -487,14 +487,14 @@ namespace CDAReportMapping
         private POCD_MT000040InformationRecipient[] createInformationRecipients(Report report)
         {
             // Always exactly one recipient, the requesting hospital and doctor of the order.
-            POCD_MT000040InformationRecipient[] recipents = new POCD_MT000040InformationRecipient[1];
+            POCD_MT000040InformationRecipient[] recipients = new POCD_MT000040InformationRecipient[1];
 
-            recipents[0] = new POCD_MT000040InformationRecipient();
-            recipents[0].typeCode = x_InformationRecipient.PRCP; // primary recipient
+            recipients[0] = new POCD_MT000040InformationRecipient();
+            recipients[0].typeCode = x_InformationRecipient.PRCP; // primary recipient
 
-            recipents[0].intendedRecipient = createIntendedRecipient(report);
+            recipients[0].intendedRecipient = createIntendedRecipient(report);
 
-            return recipents;
+            return recipients;
         }
 
         /// <summary>
@@ -515,7 +515,7 @@ namespace CDAReportMapping
             intendedRecipient.id[0] = new II();
             intendedRecipient.id[0].root = OID;
             // The requesting hospital id becomes the recipient id. createOrder reads
-            // ir2.id[0].extension back into RequestHospitalID.
+            // intendedRecipient.id[0].extension back into RequestHospitalID.
             intendedRecipient.id[0].extension = order.RequestHospitalID;
 
             if (!string.IsNullOrEmpty(order.RequestHospital))
@@ -794,11 +794,11 @@ namespace CDAReportMapping
             List<POCD_MT000040Authenticator> authenticators = new List<POCD_MT000040Authenticator>();
 
             POCD_MT000040Authenticator authenticator;
-            foreach (Authenticator author in report.Authenticators)
+            foreach (Authenticator reportAuthenticator in report.Authenticators)
             {
                 // The loop stops at the first element that equals the last one. The remaining
                 // element is written only as the legal authenticator, so it is not duplicated.
-                if (author == report.Authenticators.Last())
+                if (reportAuthenticator == report.Authenticators.Last())
                 {
                     break;
                 }
@@ -811,7 +811,7 @@ namespace CDAReportMapping
                     authenticator.time.value = report.AppDate.Value.ToString("yyyyMMddHHmmss");
                 }
                 authenticator.signatureCode = new CS();
-                authenticator.assignedEntity = createAuthenticatorAssignedEntity(author);
+                authenticator.assignedEntity = createAuthenticatorAssignedEntity(reportAuthenticator);
                 authenticators.Add(authenticator);
             }
 
@@ -846,25 +846,25 @@ namespace CDAReportMapping
         private POCD_MT000040InFulfillmentOf[] createInFulfillmentOfs(Report report)
         {
             // Always one inFulfillmentOf with one order id, the order number.
-            POCD_MT000040InFulfillmentOf[] inFilfilmentOfs = new POCD_MT000040InFulfillmentOf[1];
+            POCD_MT000040InFulfillmentOf[] inFulfillmentOfs = new POCD_MT000040InFulfillmentOf[1];
 
-            inFilfilmentOfs[0] = new POCD_MT000040InFulfillmentOf();
-            inFilfilmentOfs[0].typeCode = ActRelationshipFulfills.FLFS;
-            inFilfilmentOfs[0].typeCodeSpecified = true;
+            inFulfillmentOfs[0] = new POCD_MT000040InFulfillmentOf();
+            inFulfillmentOfs[0].typeCode = ActRelationshipFulfills.FLFS;
+            inFulfillmentOfs[0].typeCodeSpecified = true;
 
-            inFilfilmentOfs[0].order = new POCD_MT000040Order();
+            inFulfillmentOfs[0].order = new POCD_MT000040Order();
             // moodCode is cleared and classCode set to "ACT" for the order.
-            inFilfilmentOfs[0].order.moodCode = null;
-            inFilfilmentOfs[0].order.classCode = "ACT";
+            inFulfillmentOfs[0].order.moodCode = null;
+            inFulfillmentOfs[0].order.classCode = "ACT";
 
-            inFilfilmentOfs[0].order.id = new II[1];
-            inFilfilmentOfs[0].order.id[0] = new II();
-            inFilfilmentOfs[0].order.id[0].root = OID;
+            inFulfillmentOfs[0].order.id = new II[1];
+            inFulfillmentOfs[0].order.id[0] = new II();
+            inFulfillmentOfs[0].order.id[0].root = OID;
             // createOrder reads this back into OrderNumber first and then overwrites it with item
             // 0101 when present. Both carry the same value.
-            inFilfilmentOfs[0].order.id[0].extension = report.ExamResult.Order.OrderNumber;
+            inFulfillmentOfs[0].order.id[0].extension = report.ExamResult.Order.OrderNumber;
 
-            return inFilfilmentOfs;
+            return inFulfillmentOfs;
         }
 
         /// <summary>
@@ -1327,7 +1327,7 @@ namespace CDAReportMapping
             // Item 0590 is written only when technologists exist.
             if (report.ExamResult.Technologists.Count > 0)
             {
-                StringBuilder hosipitalSb = new StringBuilder();
+                StringBuilder hospitalSb = new StringBuilder();
                 Int32 cnt = 0;
                 foreach (Technologist item in report.ExamResult.Technologists)
                 {
@@ -1335,14 +1335,14 @@ namespace CDAReportMapping
                     {
                         // Hospitals are comma-joined in the same order as the technologist names
                         // in 0506.
-                        hosipitalSb.Append(",");
+                        hospitalSb.Append(",");
                     }
-                    hosipitalSb.Append(item.Hospital);
+                    hospitalSb.Append(item.Hospital);
                     ++cnt;
                 }
 
                 //0590 （技師部署）
-                addComponent(components5, createItemComponent5("0590", "医療関係者所属", "0506," + hosipitalSb.ToString(), true));
+                addComponent(components5, createItemComponent5("0590", "医療関係者所属", "0506," + hospitalSb.ToString(), true));
             }
 
             section.component = components5.ToArray();
@@ -1642,7 +1642,7 @@ namespace CDAReportMapping
 
             // One observationMedia entry per appendix, plus an optional item 5001 to 5999 that
             // carries its file info.
-            List<POCD_MT000040Entry> entrys = new List<POCD_MT000040Entry>();
+            List<POCD_MT000040Entry> entries = new List<POCD_MT000040Entry>();
             List<POCD_MT000040Component5> components5 = new List<POCD_MT000040Component5>();
             Int32 count = 0;
             foreach (var item in report.ReportAppendixes)
@@ -1669,7 +1669,7 @@ namespace CDAReportMapping
                 // these entries and finds the images by listing the folder instead.
                 media.value.reference.value = item.FileName;
                 entry.Item = media;
-                entrys.Add(entry);
+                entries.Add(entry);
 
                 // Keeps item codes inside 5001 to 5999. The third image gets code "5003", and from
                 // the thousandth image on, no file-info item is written.
@@ -1681,7 +1681,7 @@ namespace CDAReportMapping
                     addComponent(components5, createItemComponent5((5000 + count).ToString(), "添付画像" + count + "の付属情報", item.FileInfo, false));
                 }
             }
-            section.entry = entrys.ToArray();
+            section.entry = entries.ToArray();
             section.component = components5.ToArray();
 
             return section;
@@ -2504,26 +2504,26 @@ namespace CDAReportMapping
             {
                 POCD_MT000040InformationRecipient ir = document.informationRecipient[0];
                 {
-                    // The inner braces are only scopes. ir2 is assumed non-null.
-                    POCD_MT000040IntendedRecipient ir2 = ir.intendedRecipient;
+                    // The inner braces are only scopes. intendedRecipient is assumed non-null.
+                    POCD_MT000040IntendedRecipient intendedRecipient = ir.intendedRecipient;
                     {
                         // 識別子
-                        if (ir2.id.Count() > 0)
+                        if (intendedRecipient.id.Count() > 0)
                         {
-                            II ii = ir2.id[0];
+                            II ii = intendedRecipient.id[0];
                             // RequestHospitalID round-trips through the recipient id written by
                             // createIntendedRecipient.
                             o.RequestHospitalID = ii.extension;
                         }
 
                         // 依頼もとの病院
-                        if (ir2.receivedOrganization != null)
+                        if (intendedRecipient.receivedOrganization != null)
                         {
-                            if (ir2.receivedOrganization.name != null)
+                            if (intendedRecipient.receivedOrganization.name != null)
                             {
-                                if (ir2.receivedOrganization.name.Count() > 0)
+                                if (intendedRecipient.receivedOrganization.name.Count() > 0)
                                 {
-                                    ON on = ir2.receivedOrganization.name[0];
+                                    ON on = intendedRecipient.receivedOrganization.name[0];
                                     // Set here from the recipient organization and then
                                     // overwritten by item 0110 when it is present.
                                     o.RequestHospital = on.Text[0];
@@ -2532,13 +2532,13 @@ namespace CDAReportMapping
                         }
 
                         // 住所
-                        if (ir2.addr != null)
+                        if (intendedRecipient.addr != null)
                         {
-                            if (ir2.addr.Count() > 0)
+                            if (intendedRecipient.addr.Count() > 0)
                             {
-                                for (int j = 0; j < ir2.addr[0].Items.Count(); j++)
+                                for (int j = 0; j < intendedRecipient.addr[0].Items.Count(); j++)
                                 {
-                                    ADXP item = ir2.addr[0].Items[j];
+                                    ADXP item = intendedRecipient.addr[0].Items[j];
 
                                     string s = item.Text[0];
                                     if (item is adxppostalCode)
@@ -2558,11 +2558,11 @@ namespace CDAReportMapping
                         }
 
                         // 通信
-                        if (ir2.telecom != null)
+                        if (intendedRecipient.telecom != null)
                         {
-                            if (ir2.telecom.Count() > 0)
+                            if (intendedRecipient.telecom.Count() > 0)
                             {
-                                string tel = ir2.telecom[0].value;
+                                string tel = intendedRecipient.telecom[0].value;
                                 if (tel.StartsWith("tel:"))
                                 {
                                     tel = tel.Substring(4);
@@ -2572,7 +2572,7 @@ namespace CDAReportMapping
                         }
 
                         // 依頼元の医師
-                        POCD_MT000040Person m = ir2.informationRecipient;
+                        POCD_MT000040Person m = intendedRecipient.informationRecipient;
                         // The person is assumed non-null. The exporter always attaches one.
                         if (m.name != null)
                         {
@@ -3496,12 +3496,12 @@ namespace CDAReportMapping
 
             POCD_MT000040Component5[] locusNames = getTargetComponents(document, "0207");
             POCD_MT000040Component5[] detailLocusNames = getTargetComponents(document, "0208");
-            POCD_MT000040Component5[] directiones = getTargetComponents(document, "0209");
+            POCD_MT000040Component5[] directions = getTargetComponents(document, "0209");
             POCD_MT000040Component5[] attitudes = getTargetComponents(document, "0210");
             // For example 2 names and 1 detail give 2 loci, and only the first receives a detail.
             int max = locusNames.Length;
             max = detailLocusNames.Length > max ? detailLocusNames.Length : max;
-            max = directiones.Length > max ? directiones.Length : max;
+            max = directions.Length > max ? directions.Length : max;
             max = attitudes.Length > max ? attitudes.Length : max;
             Int32 no = 1;
             for (int i = 0; i < max; i++)
@@ -3541,9 +3541,9 @@ namespace CDAReportMapping
                     }
                 }
             }
-            for (int i = 0; i < directiones.Length; i++)
+            for (int i = 0; i < directions.Length; i++)
             {
-                POCD_MT000040Component5 item = directiones[i];
+                POCD_MT000040Component5 item = directions[i];
                 if (item.section != null)
                 {
                     if (item.section.text != null)
@@ -3597,8 +3597,8 @@ namespace CDAReportMapping
                     {
                         if (item.section.text.Text != null)
                         {
-                            string KIKAN_text = item.section.text.Text[0];
-                            string[] values = KIKAN_text.Split('^');
+                            string text = item.section.text.Text[0];
+                            string[] values = text.Split('^');
                             if (values != null)
                             {
                                 // Fewer than four caret parts leaves the fields unset, but the
@@ -3849,8 +3849,8 @@ namespace CDAReportMapping
             // 技師所属
             for (int i = 590; i < 600; i++)
             {
-                string kei = i.ToString("0000");
-                com5 = getTargetComponent(document, kei);
+                string itemCode = i.ToString("0000");
+                com5 = getTargetComponent(document, itemCode);
                 if (com5 != null)
                 {
                     if ((com5.section != null) && (com5.section.text != null) && (com5.section.text.Text != null))
