@@ -4586,9 +4586,9 @@ namespace CDAReportMapping
             Int32 comIndex = 5001;
             // Only names like prefix_XXX.jpg or prefix_XXX.jpeg are collected, where each ? stands
             // for one character.
-            string[] repappFiles1 = Directory.GetFiles(filePath, filePrefix + "_???.jpg");
-            string[] repappFiles2 = Directory.GetFiles(filePath, filePrefix + "_???.jpeg");
-            string[] repappFiles = repappFiles1.Concat(repappFiles2).ToArray();
+            string[] jpgFiles = Directory.GetFiles(filePath, filePrefix + "_???.jpg");
+            string[] jpegFiles = Directory.GetFiles(filePath, filePrefix + "_???.jpeg");
+            string[] repappFiles = jpgFiles.Concat(jpegFiles).ToArray();
 
             if (repappFiles != null)
             {
