@@ -778,13 +778,13 @@ namespace CDAXmlImport
 					}
 				}
 
-				TimeSpan ts2 = DateTime.Now - startTime;
+				TimeSpan elapsed = DateTime.Now - startTime;
 				this.operationLogger.InfoFormat(
 					"CDA取込 処理件数[{0}] 取込件数[{1}] エラー件数[{2}] 処理時間[{3:dd\\.hh\\:mm\\:ss\\.FFF}]",
 					totalCount,
 					successCount,
 					errorCount,
-					ts2);
+					elapsed);
 				this.operationLogger.Info("## CDA取込終了 ##");
 
 			}
