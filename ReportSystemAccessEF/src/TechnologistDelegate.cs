@@ -142,7 +142,7 @@ namespace ReportSystemAccessEF
 
         #endregion
 
-        #region Constractor
+        #region Constructor
 
         /// <summary>
         /// Private so that wrappers can only come from Instance, which keeps one wrapper per
